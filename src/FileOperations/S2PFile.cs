@@ -4,7 +4,6 @@ using System.Linq;
 using System.Data;
 using LoadFile;
 using CenterSpace.NMath.Core;
-using CenterSpace.NMath.Analysis;
 using Presenters;
 
 namespace FileOperations
@@ -99,16 +98,15 @@ namespace FileOperations
             {
                 DataRow tableRow = LoadedDataTable.NewRow();
                 tableRow["Frequency"] = FreqList[i];
-                // The table takes the dB of the real part and the imaginary part times 180/pi, not
-                // |S| and the angle. A zero or negative real part gives -infinity or NaN here.
-                tableRow["ms11"] = (20 * NMathFunctions.Log10(S11[i].Real));
-                tableRow["as11"] = (S11[i].Imag) * (180 / Math.PI);
-                tableRow["ms12"] = (20 * NMathFunctions.Log10(S12[i].Real));
-                tableRow["as12"] = (S12[i].Imag) * (180 / Math.PI);
-                tableRow["ms21"] = (20 * NMathFunctions.Log10(S21[i].Real));
-                tableRow["as21"] = (S21[i].Imag) * (180 / Math.PI);
-                tableRow["ms22"] = (20 * NMathFunctions.Log10(S22[i].Real));
-                tableRow["as22"] = (S22[i].Imag) * (180 / Math.PI);
+                // The table shows each S-parameter's magnitude in dB and its angle in degrees.
+                tableRow["ms11"] = (20 * NMathFunctions.Log10(NMathFunctions.Abs(S11[i])));
+                tableRow["as11"] = NMathFunctions.Atan2(S11[i].Imag, S11[i].Real) * (180 / Math.PI);
+                tableRow["ms12"] = (20 * NMathFunctions.Log10(NMathFunctions.Abs(S12[i])));
+                tableRow["as12"] = NMathFunctions.Atan2(S12[i].Imag, S12[i].Real) * (180 / Math.PI);
+                tableRow["ms21"] = (20 * NMathFunctions.Log10(NMathFunctions.Abs(S21[i])));
+                tableRow["as21"] = NMathFunctions.Atan2(S21[i].Imag, S21[i].Real) * (180 / Math.PI);
+                tableRow["ms22"] = (20 * NMathFunctions.Log10(NMathFunctions.Abs(S22[i])));
+                tableRow["as22"] = NMathFunctions.Atan2(S22[i].Imag, S22[i].Real) * (180 / Math.PI);
                 LoadedDataTable.Rows.Add(tableRow);
             }
         }

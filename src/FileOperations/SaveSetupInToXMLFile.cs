@@ -1,7 +1,7 @@
 using System.IO;
+using System.Reflection;
 using System.Xml;
 using System.Xml.Serialization;
-using NoiseFigure;
 
 
 namespace FileOperations
@@ -22,7 +22,12 @@ namespace FileOperations
             textWriter.Close();
         }
 
-        public static void RecallSetUp(string fileName)
+        /// <summary>
+        /// Every recalled value goes through SetValue into the program's own instances; the loaded
+        /// file data is not in the file and stays as it is. A file that cannot be read changes
+        /// nothing.
+        /// </summary>
+        public static void RecallSetUp(string fileName, Parameters.ParameterInstances parameterInstanceObj)
         {            
             XmlSerializer serializer = new XmlSerializer(typeof(Parameters.ParameterInstances));
             TextReader textReader = new StreamReader(fileName);
@@ -36,6 +41,13 @@ namespace FileOperations
             XMLfile = (Parameters.ParameterInstances)serializer.Deserialize(xmlReader);
             xmlReader.Close();
             textReader.Close();
+            foreach (FieldInfo field in typeof(Parameters.ParameterInstances).GetFields())
+            {
+                if (field.IsDefined(typeof(XmlIgnoreAttribute), false))
+                    continue;
+                PropertyInfo value = field.FieldType.GetProperty("Value");
+                value.SetValue(field.GetValue(parameterInstanceObj), value.GetValue(field.GetValue(XMLfile), null), null);
+            }
          }  
     }
     #endregion

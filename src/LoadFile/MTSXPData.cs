@@ -8,15 +8,6 @@ using System.Text;
 namespace LoadFile
 {
     /// <summary>
-    /// Defines the SParamSXP Ennum Type to be used 
-    /// identify the data element that we need
-    /// </summary>
-    enum SparamSXPEnum
-    {
-        S11, S12, S21, S22
-    }
-
-    /// <summary>
     /// Base for Touchstone data held in a dictionary keyed by S-parameter. Subclasses can override
     /// LoadFile and writeValues.
     /// </summary>

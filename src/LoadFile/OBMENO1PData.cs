@@ -35,7 +35,7 @@ namespace LoadFile
             {
                 freqlist.Add(Frequency[k]);
                 foreach (KeyValuePair<SparamSXPEnum, List<DoubleComplex>> S in this.list)
-                    S.Value.Add(zeroval);
+                    S.Value.Add(zeroVal);
             }
         }
 

@@ -4,18 +4,9 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Library.Utilities;
 using Library.Parameters;
-using Library.ScpiCommandProcessor;
-using Library.ScpiCommandProcessor.MessageManager;
-using Library.DebugHelpers;
-using Library.Instrument;
 using Library.ParameterFormatting;
-using Library.InstrumentIntegrityControl;
 using System.Xml.Serialization;
-using Library.AppLog;
-using Library.ApplicationStatus;
-using Library.TestProcessor.Models;
 using System.Globalization;
 
 #endregion

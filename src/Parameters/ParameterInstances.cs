@@ -3,6 +3,7 @@ using Library;
 using Library.Parameters;
 using Library.Units;
 using System;
+using System.Xml.Serialization;
 
 namespace Parameters
 {
@@ -52,16 +53,16 @@ namespace Parameters
         public GenericParameter<bool> isFixedDUTSParameter;
         public GenericParameter<bool> isAutoScale;
 
-        public GenericParameter<LinearSpline> interPolationLoaded_ms11;
-        public GenericParameter<LinearSpline> interPolationLoaded_ms12;
-        public GenericParameter<LinearSpline> interPolationLoaded_ms21;
-        public GenericParameter<LinearSpline> interPolationLoaded_ms22;
-        public GenericParameter<LinearSpline> interPolationLoaded_as11;
-        public GenericParameter<LinearSpline> interPolationLoaded_as12;
-        public GenericParameter<LinearSpline> interPolationLoaded_as21;
-        public GenericParameter<LinearSpline> interPolationLoaded_as22;
-        public GenericParameter<LinearSpline> interPolationLoadedNF;
-        public GenericParameter<LinearSpline> interPolationLoadedGainConversion_Gain;
+        [XmlIgnore] public GenericParameter<LinearSpline> interPolationLoaded_ms11;
+        [XmlIgnore] public GenericParameter<LinearSpline> interPolationLoaded_ms12;
+        [XmlIgnore] public GenericParameter<LinearSpline> interPolationLoaded_ms21;
+        [XmlIgnore] public GenericParameter<LinearSpline> interPolationLoaded_ms22;
+        [XmlIgnore] public GenericParameter<LinearSpline> interPolationLoaded_as11;
+        [XmlIgnore] public GenericParameter<LinearSpline> interPolationLoaded_as12;
+        [XmlIgnore] public GenericParameter<LinearSpline> interPolationLoaded_as21;
+        [XmlIgnore] public GenericParameter<LinearSpline> interPolationLoaded_as22;
+        [XmlIgnore] public GenericParameter<LinearSpline> interPolationLoadedNF;
+        [XmlIgnore] public GenericParameter<LinearSpline> interPolationLoadedGainConversion_Gain;
 
         #endregion
 

@@ -3,8 +3,8 @@ using System.Windows.Forms;
 
 using Library.Parameters;
 using Library.ParameterFormatting;
-using Library.ParameterFormatting.ConvertToNumeric;
-using Library.ParameterFormatting.FormatNumeric;
+using static Library.ParameterFormatting.ConvertToNumeric;
+using static Library.ParameterFormatting.FormatNumeric;
 
 namespace Presenters
 {

@@ -47,7 +47,7 @@ namespace Presenters
             {
                 this.Terminate(userEntryString, unitsMultiplier);
             }
-            catch (InvalidOperationException)
+            catch (System.InvalidOperationException)
             {
             }
             catch (FormatException exception)
@@ -65,7 +65,7 @@ namespace Presenters
                 // Max are compared in base units.
                 double valueInBaseUnits = this.numericParameter.GetBaseUnitsValue(this.numericParameter.Type, num);
                 NumericParameter.Error error = this.numericParameter.SetValue(valueInBaseUnits);
-                if (error != NumericParameter.Error.Valid)
+                if (error != NumericParameter.Error.None)
                 {
                     // Out-of-range entries are clamped to Max or Min rather than rejected. The
                     // result of the clamping SetValue is not checked.
@@ -80,7 +80,7 @@ namespace Presenters
                     else if (error == NumericParameter.Error.NotValid)
                     {
                         // This is caught and discarded by SetValue, so callers never see it.
-                        throw new InvalidOperationException("NotValid");
+                        throw new System.InvalidOperationException("NotValid");
                     }
                 }
             }

@@ -6,7 +6,7 @@ using GraphPresenter;
 using FileOperations;
 using Presenters;
 using System.Data;
-using NumericParameterPresenter;
+using static Presenters.NumericParameterPresenter;
 namespace Presenters
 {
     /// <summary>
@@ -235,7 +235,14 @@ namespace Presenters
         }
         public void RecallSetUp(String fileName)
         {
-            SaveSetupInToXMLFile.RecallSetUp(fileName);
+            try
+            {
+                SaveSetupInToXMLFile.RecallSetUp(fileName, parameterInstanceObj);
+            }
+            catch (Exception e)
+            {
+                throw new InvalidOperationException(Exceptions.LoadedFileCurreptedError, e.Message);
+            }
         }
         /// <summary>
         /// Resets the parameters and also drops the stored sweep results, so a later save has no

@@ -5,8 +5,8 @@ namespace Presenters
 {
     /// <summary>
     /// Presenter facade over one shared ParameterInstances. Numeric parameters are exposed as
-    /// read-only presenters. Flags, splines, plot type and auto-scale are write-only, and their
-    /// setters forward straight to the shared instances.
+    /// read-only presenters. Splines are write-only; flags, plot type and auto-scale are read and
+    /// written straight through to the shared instances.
     /// </summary>
     public class ParameterAccess : IParameterAccess
     {
@@ -197,21 +197,24 @@ namespace Presenters
         }
 
         /// <summary>
-        /// These setters have no getters and no backing state here. The value goes only into
-        /// parameterInstances, so reading it back must go through ParameterInstances.
+        /// These flags have no backing state here; they are written to and read from
+        /// parameterInstances.
         /// </summary>
         public bool IsFixedNF
         {
+            get { return parameterInstances.isFixedNF.Value; }
             set { parameterInstances.isFixedNF.SetValue(value); }
         }
 
         public bool IsFixedDUTSParameter
         {
+            get { return parameterInstances.isFixedDUTSParameter.Value; }
             set { parameterInstances.isFixedDUTSParameter.SetValue(value); }
         }
 
         public bool IsNonFrequnecyConverting
         {
+            get { return parameterInstances.isNonFrequnecyConverting.Value; }
             set { parameterInstances.isNonFrequnecyConverting.SetValue(value); }
         }
 
@@ -271,11 +274,13 @@ namespace Presenters
 
         public PlotType SelectedPlotType
         {
+            get { return parameterInstances.selectedPlotType.Value; }
             set { parameterInstances.selectedPlotType.SetValue(value); }
         }
 
         public bool IsAutoScale
         {
+            get { return parameterInstances.isAutoScale.Value; }
             set { parameterInstances.isAutoScale.SetValue(value); }
         }
 

@@ -70,7 +70,7 @@ namespace SweepController
         {
             try
             {
-                if (plotType == PlotType.UncVsDUTFreq)
+                if (plotType == PlotType.UncVsFreq)
                 {
                     TheThread = new Thread(sweepProcessorObj.SweepUncertaintyFrequnecy);
                     // Spins until the new thread reports alive, so StopSweep called right after

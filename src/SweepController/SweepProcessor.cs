@@ -221,7 +221,7 @@ namespace SweepController
         /// </summary>
         /// <param name="sender">object</param>
         /// <param name="e">sender.ErrorEventArgs</param>
-        private void calculateEngineObj_ErrorEvent(object sender, CalculateEngine.ErrorEventArgs e)
+        private void calculateEngineObj_ErrorEvent(object sender, ErrorEventArgs e)
         {
             // Engine errors are forwarded as this object's error event, carrying only the message
             // text.

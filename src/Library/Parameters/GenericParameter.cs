@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 
 namespace Library.Parameters
 {
@@ -25,8 +26,10 @@ namespace Library.Parameters
         }
 
         public delegate bool ValidateDelegate(T newValue);
+        [XmlIgnore]
         public ValidateDelegate Validate;
         public delegate void CoupleDelegate(T newValue);
+        [XmlIgnore]
         public CoupleDelegate Couple;
 
         public int Identifier;
@@ -42,6 +45,10 @@ namespace Library.Parameters
             get
             {
                 return this.m_Value;
+            }
+            set
+            {
+                SetValue(value);
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 using Library.Units;
 
 namespace Library.Parameters
@@ -14,12 +15,14 @@ namespace Library.Parameters
         /// Optional check run on every in-range value; returning false rejects the value and leaves
         /// the stored value unchanged.
         /// </summary>
+        [XmlIgnore]
         public ValidateDelegate Validate = null;
         public delegate void CoupleDelegate(double newValue);
         /// <summary>
         /// Runs with the new value before it is stored, so Value still holds the old value while
         /// this delegate runs.
         /// </summary>
+        [XmlIgnore]
         public CoupleDelegate Couple = null;
 
         public String Label = "Param";
@@ -62,12 +65,13 @@ namespace Library.Parameters
         }
 
         /// <summary>
-        /// Read-only; changes go through SetValue so range checks, validation, coupling and the
-        /// event always apply.
+        /// Setting it goes through SetValue, so range checks, validation, coupling and the event
+        /// always apply.
         /// </summary>
         public double Value
         {
             get { return mValue; }
+            set { SetValue(value); }
         }
 
         public class ValueChangeEventArgs : EventArgs
