@@ -157,7 +157,6 @@ namespace LoadFile
                     else if (datastring[0] == ';') { }
                     else
                     {
-                        freqmultiplier = (double)1000000000;
                         datastring = CrunchLine(datastring);
                         wordArray = datastring.Split(delimitedarray);
                         if (wordArray[0].Equals("PNT"))

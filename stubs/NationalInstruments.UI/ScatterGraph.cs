@@ -224,6 +224,13 @@ namespace NationalInstruments.UI.WindowsForms
             GraphPane.Legend.IsVisible = false;
         }
 
+        /// <summary>
+        /// ZedGraph hides the control's mouse events behind its own, so these are raised here.
+        /// </summary>
+        public new event MouseEventHandler MouseDown;
+        public new event MouseEventHandler MouseMove;
+        public new event MouseEventHandler MouseUp;
+
         public GraphElementCollection<ScatterPlot> Plots { get; private set; }
 
         public GraphElementCollection<XAxis> XAxes { get; private set; }
@@ -262,6 +269,27 @@ namespace NationalInstruments.UI.WindowsForms
         {
             plot.XAxis.ZoomAround(factor, x);
             plot.YAxis.ZoomAround(factor, y);
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            if (MouseDown != null)
+                MouseDown(this, e);
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            if (MouseMove != null)
+                MouseMove(this, e);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            if (MouseUp != null)
+                MouseUp(this, e);
         }
 
         protected override void OnPaint(PaintEventArgs e)

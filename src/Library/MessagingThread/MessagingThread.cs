@@ -126,9 +126,9 @@ namespace Library.MessagingThread
         {
             bool putMessage = true;
             int peekMessage = 0;
-            messageQueue.PeekMessage(ref peekMessage);
+            bool isQueued = messageQueue.PeekMessage(ref peekMessage) == MessageQueue.Status.MessageAvailable;
 
-            if (peekMessage == newMessage && QueueOnceMessageList.Contains(newMessage))
+            if (isQueued && peekMessage == newMessage && QueueOnceMessageList.Contains(newMessage))
             {
                 putMessage = false;
             }
