@@ -49,6 +49,8 @@ public class JobTests
                 "PointByPointAveraging", "SweepBySweepAveraging", "TerminationReflectionCoefficient" })
                 Assert.NotEqual("", FormDriver.Box(form, setting).Text);
             Assert.Equal(3, FormDriver.Find<ComboBox>(form, "PlotTypeComboBox").Items.Count);
+            Assert.True(FormDriver.Find<CheckBox>(form, "AutoScaleCheckBox").Checked);
+            Assert.True(form.parameterAccessObj.IsAutoScale);
             foreach (string selector in new[] { "AutoScaleCheckBox", "FrequencyConvertingCheckBox", "UseLoadedDUTDataCheckBox", "UseNFCheckBox",
                 "ZoomInCheckBox", "ZoomOutCheckBox", "MarkerCheckBox" })
                 FormDriver.Find<CheckBox>(form, selector);

@@ -128,8 +128,8 @@ namespace ColdplayUncertaintyCalculator
             userActionPresenterObj.PercentageCompleteEvent += new PercentageCompleteEventDelegate(this.UserActionPresenter_PercentageCompleteEvent);
             userActionPresenterObj.ErrorEvent += new ErrorEventDelegate(this.UserActionPresenter_ErrorEvent);
             this.FormClosing += new FormClosingEventHandler(this.MainForm_FormClosing);
-            ShowLoadedFiles();
             ShowSettingsInForce();
+            ShowLoadedFiles();
         }
 
         private GroupBox AddGroupBox(string text, Point location, Size size)

@@ -332,7 +332,7 @@ namespace NationalInstruments.UI.WindowsForms
                     AddCursorPart(new LineObj(Color.Gray, point.X, pane.YAxis.Scale.Min, point.X, pane.YAxis.Scale.Max));
                 if (cursor.LabelVisible)
                 {
-                    TextObj label = new TextObj(cursor.Label(point), point.X, point.Y, CoordType.AxisXYScale, AlignH.Left, AlignV.Bottom);
+                    TextObj label = new TextObj(cursor.Label(point), point.X, point.Y, CoordType.AxisXYScale, AlignH.Right, AlignV.Bottom);
                     label.FontSpec.Border.IsVisible = false;
                     label.FontSpec.Fill.IsVisible = false;
                     AddCursorPart(label);
