@@ -18,7 +18,7 @@ public class JobTests
 {
     // A two-port whose S21 is 0 dB, where the fixed |S21| default is 20 dB.
     public const string S2P = "! DUT\n# GHz S DB R 50\n1 -15 10 0 0 -30 0 -15 0\n10 -15 10 0 0 -30 0 -15 0\n";
-    public const string Gain = "Gain\n!PARAMETER: B2/1\nPNT FREQ1.GHZ LOGMAG1\n1 1 0\n2 10 0\n";
+    public const string Gain = "Gain\n!PARAMETER: B2/1\nPNT FREQ1.GHZ LOGMAG1\n1 1.5 0\n2 10 0\n";
     public const string NF = "NF\n!PARAMETER: NOISE FIGURE\nPNT FREQ1.GHZ LOGMAG1\n1 1 6\n2 10 6\n";
 
     private static UncertaintyForFrequnecyStruct CalculateThreePoints(MainForm form)
@@ -68,6 +68,13 @@ public class JobTests
             FormDriver.Type(form, "StartFrequency", "2.5");
             Assert.Equal(2.5e9, form.parameterAccessObj.StartFrequency.ValueInX1Units);
             Assert.Equal("2.500000", FormDriver.Box(form, "StartFrequency").Text);
+            using (ParameterEntryControl entry = new ParameterEntryControl())
+            {
+                entry.Open(form.parameterAccessObj.StartFrequency);
+                Assert.Equal("GHz", entry.UnitsLabel.Text);
+                Assert.Equal("2.500000000000", entry.NumericEntryTextBox.Text);
+                entry.Close();
+            }
         }
     }
 
@@ -194,7 +201,18 @@ public class JobTests
     {
         using (MainForm form = FormDriver.Start())
         {
-            form.LoadDataFile(FileType.Gain, FormDriver.WriteFile("dut_gain.txt", Gain));
+            System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                form.LoadDataFile(FileType.Gain, FormDriver.WriteFile("dut_gain.txt", Gain));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            // A period is the decimal point whatever the machine's culture.
+            Assert.Equal("1500000000", form.userActionPresenterObj.GetLoadFileData(FileType.Gain).Rows[0]["Frequency"]);
             CheckBox useLoaded = FormDriver.Find<CheckBox>(form, "UseLoadedDUTDataCheckBox");
             Assert.False(useLoaded.Enabled);
             FormDriver.Find<CheckBox>(form, "FrequencyConvertingCheckBox").Checked = true;

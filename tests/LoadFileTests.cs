@@ -42,12 +42,42 @@ public class LoadFileTests
     public void TouchstoneRefusesBadLinesAndHeaders()
     {
         Exception fields = Assert.Throws<Exception>(() => new OBMENO2PData(FormDriver.WriteFile("fields.s2p", "# GHz S DB R 50\n1 -15 10 20 0 -30 0 -15\n")));
-        Assert.EndsWith("fields.s2p line 1 is corrupted", fields.Message);
+        Assert.EndsWith("fields.s2p line 2 is corrupted", fields.Message);
         Assert.Throws<Exception>(() => new OBMENO2PData(FormDriver.WriteFile("unit.s2p", "# THz S DB R 50\n1 -15 10 20 0 -30 0 -15 0\n")));
         Assert.Throws<Exception>(() => new OBMENO2PData(FormDriver.WriteFile("format.s2p", "# GHz S XY R 50\n1 -15 10 20 0 -30 0 -15 0\n")));
         Assert.Throws<Exception>(() => new OBMENO2PData(FormDriver.WriteFile("number.s2p", "# GHz S DB R 50\n1 -15 x 20 0 -30 0 -15 0\n")));
         Exception missing = Assert.Throws<Exception>(() => new OBMENO2PData("/nonexistent/dut.s2p"));
         Assert.Equal("File /nonexistent/dut.s2p not found", missing.Message);
+    }
+
+    [Fact]
+    public void TouchstoneWritersKeepRealImaginaryDataUnderACommaCulture()
+    {
+        OBMENO2PData twoPort = new OBMENO2PData(FormDriver.WriteFile("ri2.s2p", "# GHz S RI R 50\n1.5 0.1 -0.2 0.3 0.4 0.5 0.6 -0.7 0.8\n"));
+        OBMENO1PData onePort = new OBMENO1PData(FormDriver.WriteFile("ri1.s1p", "# GHz S RI R 50\n1.5 0.1 -0.2\n"));
+        Assert.Equal(0.1, onePort.S11[0].Real, 12);
+        Assert.Equal(-0.2, onePort.S11[0].Imag, 12);
+        string twoPortCopy = FormDriver.WriteFile("copy.s2p", "");
+        string onePortCopy = FormDriver.WriteFile("copy.s1p", "");
+        System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            twoPort.writes2pfile((int)ConvMode.RealImag, twoPortCopy);
+            onePort.writesFile((int)ConvMode.RealImag, onePortCopy);
+        }
+        finally
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+        }
+        OBMENO2PData twoPortRead = new OBMENO2PData(twoPortCopy);
+        Assert.Equal(1.5e9, twoPortRead.FreqList[0], 3);
+        Assert.Equal(-0.2, twoPortRead.S11[0].Imag, 8);
+        Assert.Equal(0.8, twoPortRead.S22[0].Imag, 8);
+        OBMENO1PData onePortRead = new OBMENO1PData(onePortCopy);
+        Assert.Equal(1.5e9, onePortRead.FreqList[0], 3);
+        Assert.Equal(0.1, onePortRead.S11[0].Real, 8);
+        Assert.Equal(-0.2, onePortRead.S11[0].Imag, 8);
     }
 
     [Fact]
@@ -66,7 +96,7 @@ public class LoadFileTests
             new GainData(FormDriver.WriteFile("one.txt", "Title\nPNT FREQ1.GHZ LOGMAG1\n1 1 20\n"))).Message);
         Assert.Equal("wrong file type selected.", Assert.Throws<Exception>(() =>
             new GainData(FormDriver.WriteFile("gain.dat", "Title\nPNT FREQ1.GHZ LOGMAG1\n1 1 20\n2 2 20\n"))).Message);
-        Assert.Equal("File is corrupted. at line 2.", Assert.Throws<Exception>(() =>
+        Assert.Equal("File is corrupted. at line 3.", Assert.Throws<Exception>(() =>
             new GainData(FormDriver.WriteFile("bad.txt", "Title\nPNT FREQ1.GHZ LOGMAG1\n1 x 20\n2 2 20\n"))).Message);
     }
 
@@ -79,7 +109,7 @@ public class LoadFileTests
 
         Assert.Equal("Noise Figure is required in Trace 1.", Assert.Throws<Exception>(() =>
             new NoiseFigureData(FormDriver.WriteFile("gainparam.txt", "Title\n!PARAMETER: GAIN\nPNT FREQ1.GHZ LOGMAG1\n1 1 3\n2 2 3\n"))).Message);
-        Assert.Equal("Data is invalid at line 3.", Assert.Throws<Exception>(() =>
+        Assert.Equal("Data is invalid at line 4.", Assert.Throws<Exception>(() =>
             new NoiseFigureData(FormDriver.WriteFile("zero.txt", "Title\nPNT FREQ1.GHZ LOGMAG1\n1 1 3\n2 2 0\n"))).Message);
         Assert.Equal("Insufficient data.", Assert.Throws<Exception>(() =>
             new NoiseFigureData(FormDriver.WriteFile("nfone.txt", "Title\nPNT FREQ1.GHZ LOGMAG1\n1 1 3\n"))).Message);

@@ -11,7 +11,10 @@ public class MessagingThreadTests
         ManualResetEvent handled = new ManualResetEvent(false);
         string threadName = null;
         messagingThread.AddMessageCallback(7, delegate { threadName = Thread.CurrentThread.Name; handled.Set(); });
+        messagingThread.AddMessageCallback(8, delegate { throw new System.InvalidOperationException(); });
         messagingThread.Start("Worker", ThreadPriority.Normal);
+        // A handler that fails does not end the worker loop.
+        messagingThread.PutMessage(8);
         messagingThread.PutMessage(7);
         Assert.True(handled.WaitOne(5000));
         Assert.Equal("Worker", threadName);

@@ -110,6 +110,18 @@ public class ParameterTests
         Assert.Equal("+1 000.50", format.NumberToString(1000.5));
         format.PrintSign = FormatNumeric.PrintSigns.None;
         Assert.Equal("3.00", format.NumberToString(-3.0));
+
+        format.SignificantDigitsOnly = true;
+        format.DecimalPlaces = 4;
+        format.FractionalThousandsSeperator = FormatNumeric.ThousandsSeperators.Space;
+        Assert.Equal("1", format.NumberToString(1.0));
+        Assert.Equal("1.5", format.NumberToString(1.5));
+        string huge = null;
+        System.Threading.Thread formatting = new System.Threading.Thread(() => huge = format.NumberToString(1e305));
+        formatting.IsBackground = true;
+        formatting.Start();
+        Assert.True(formatting.Join(5000));
+        Assert.Equal("1E+305", huge);
     }
 
     [Fact]

@@ -38,9 +38,15 @@ namespace FileOperations
             readerSettings.XmlResolver = null;
             XmlReader xmlReader = XmlReader.Create(textReader, readerSettings);
             Parameters.ParameterInstances XMLfile;
-            XMLfile = (Parameters.ParameterInstances)serializer.Deserialize(xmlReader);
-            xmlReader.Close();
-            textReader.Close();
+            try
+            {
+                XMLfile = (Parameters.ParameterInstances)serializer.Deserialize(xmlReader);
+            }
+            finally
+            {
+                xmlReader.Close();
+                textReader.Close();
+            }
             foreach (FieldInfo field in typeof(Parameters.ParameterInstances).GetFields())
             {
                 if (field.IsDefined(typeof(XmlIgnoreAttribute), false))

@@ -79,9 +79,8 @@ namespace LoadFile
 
                 try
                 {
-                    // Only a filename containing ".txt" is accepted; the check is case-sensitive
-                    // and matches anywhere in the name.
-                    if (filename.Contains(".txt")) //Text file
+                    // Only a filename ending in ".txt", in any case, is accepted.
+                    if (filename.EndsWith(".txt", StringComparison.OrdinalIgnoreCase)) //Text file
                     {
                         this.Numpoints = LoadTXTFile(filename, ref linecount);
                         // At least two data points are required.
@@ -98,7 +97,7 @@ namespace LoadFile
                 catch (InvalidOperationException)
                 {
                     throw
-                        (new Exception("Data is invalid at line " + (linecount++) + "."));
+                        (new Exception("Data is invalid at line " + (++linecount) + "."));
                 }
                 catch (FileLoadException ex)
                 {
@@ -108,7 +107,7 @@ namespace LoadFile
                 catch (FormatException fex)
                 {
                     throw
-                       (new Exception(fex.Message + " at line " + (linecount++) + "."));
+                       (new Exception(fex.Message + " at line " + (++linecount) + "."));
                 }
                 catch
                 {
@@ -216,10 +215,10 @@ namespace LoadFile
                                 try
                                 {
                                     // Data rows are point index, frequency and dB gain, so token 0
-                                    // is ignored. Parsing uses the current culture, unlike the
+                                    // is ignored. Parsing uses the invariant culture, like the
                                     // S-parameter readers.
                                     this.Freqlist.Add(freqmultiplier *
-                                                Convert.ToDouble(tsoks[1]));
+                                                Convert.ToDouble(tsoks[1], System.Globalization.CultureInfo.InvariantCulture.NumberFormat));
                                     this.GainList.Add(ConvertSParam(cnvmode, tsoks[2]));
                                 }
                                 catch (FormatException)
@@ -268,7 +267,7 @@ namespace LoadFile
             double convresult = 0;
             
             // Only LogMag is converted; any other mode returns 0.
-            double val = Convert.ToDouble(sx);
+            double val = Convert.ToDouble(sx, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 
             switch (convmode)
             {

@@ -169,7 +169,7 @@ namespace LoadFile
                 }
                 catch
                 {
-                    throw new Exception("S2P file " + filename + " line " + numstrings.ToString() + " is corrupted");
+                    throw new Exception("S2P file " + filename + " line " + (numstrings + 1).ToString() + " is corrupted");
                 }
             }
             else
@@ -337,8 +337,8 @@ namespace LoadFile
             }
             catch (Exception)
             {
-                spmag = dzero;
-                spang = dzero;
+                // A field that is no number makes the file corrupted.
+                throw;
             }
 
             switch (convmode)
@@ -363,8 +363,8 @@ namespace LoadFile
 
                 case ConvMode.RealImag:
 
-                    sre = Math.Sqrt(spmag * spmag + spang * spang);
-                    sim = Math.Atan2(spang, spmag);
+                    sre = spmag;
+                    sim = spang;
                     
                     break;
             }
@@ -424,7 +424,7 @@ namespace LoadFile
             //
             for (int count = 0; count < NumPoints; count++)
             {
-                sw.Write("{0,0:F12}", (multiplier * this.FreqList[count]));
+                sw.Write(string.Format(CultureInfo.InvariantCulture, "{0,0:F12}", (multiplier * this.FreqList[count])));
                 tempc = ConvertSParamOut(cnvmode, this.S11[count]);
                 sw.Write(formfloat(tempc.Real));
                 sw.Write(formfloat(tempc.Imag));
@@ -453,11 +453,11 @@ namespace LoadFile
             string s = "";
             if (n < this.fzero)
             {
-                s = string.Format(" {0,0:E8}", n);
+                s = string.Format(CultureInfo.InvariantCulture, " {0,0:E8}", n);
             }
             else
             {
-                s = string.Format("  {0,0:E8}", n);
+                s = string.Format(CultureInfo.InvariantCulture, "  {0,0:E8}", n);
             }
             return (s);
         }
@@ -493,8 +493,8 @@ namespace LoadFile
                         spang = (double)k180DPi * Math.Atan2(spimag, spreal);
                         break;
                     case ConvMode.RealImag:
-                        spdbmag = Math.Sqrt(spreal * spreal + spimag * spimag);
-                        spang = Math.Atan2(spimag, spreal);
+                        spdbmag = spreal;
+                        spang = spimag;
                         break;
                 }
             }

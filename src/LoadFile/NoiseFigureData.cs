@@ -47,7 +47,7 @@ namespace LoadFile
                 NFList = new List<double>();
                 try
                 {
-                    if (filename.Contains(".txt"))
+                    if (filename.EndsWith(".txt", StringComparison.OrdinalIgnoreCase))
                     {
                         this.Numpoints = this.LoadTXTFile(filename, ref currentdatastring);
                         // At least two data points are required. Empty and single-point files are
@@ -64,7 +64,7 @@ namespace LoadFile
                 }
                 catch (InvalidOperationException)
                 {
-                    throw new Exception("Data is invalid at line " + currentdatastring++ + ".");
+                    throw new Exception("Data is invalid at line " + ++currentdatastring + ".");
                 }
                 catch (FileLoadException fileex)
                 {
@@ -72,7 +72,7 @@ namespace LoadFile
                 }
                 catch (FormatException formex)
                 {
-                    throw new Exception(formex.Message + " at line " + currentdatastring++ + ".");
+                    throw new Exception(formex.Message + " at line " + ++currentdatastring + ".");
                 }
                 catch
                 {
@@ -218,7 +218,7 @@ namespace LoadFile
                         }
                     }
                     // This counts the lines fully processed, starting from the first line. The
-                    // constructor uses it as the line number in error messages.
+                    // constructor names the line after them in error messages.
                     numstrings++;
                     #endregion
                 }

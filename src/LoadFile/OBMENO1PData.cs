@@ -54,8 +54,7 @@ namespace LoadFile
                     this.list.Add(j, new List<DoubleComplex>());
                
                 // Any failure inside LoadFile, including a bad option line or token count, is
-                // rethrown as one generic corruption message carrying the data line count reached
-                // so far.
+                // rethrown as one generic corruption message naming the line that failed.
                 try
                 {
                     // NumPoints becomes the count of data lines read; blank, comment and option
@@ -64,7 +63,7 @@ namespace LoadFile
                 }
                 catch
                 {
-                    throw (new Exception("S1P file " + filename + " line " + linecount.ToString() +
+                    throw (new Exception("S1P file " + filename + " line " + (linecount + 1).ToString() +
                                             " is corrupted"));
                 }
             }
@@ -77,7 +76,7 @@ namespace LoadFile
             for (int i = 0; i < NumPoints; i++) {
                 // Frequency is scaled by the caller's multiplier, e.g. 2.4e9 Hz written with a
                 // 1e-9 multiplier becomes 2.4 for a GHz file.
-                sw.Write("{0,0:F12}", multiplier * FreqList[i]);
+                sw.Write(string.Format(CultureInfo.InvariantCulture, "{0,0:F12}", multiplier * FreqList[i]));
                 DoubleComplex dsx11 = ConvertSParamOut(cnvmode, S11[i]);
                 sw.Write(formfloat(dsx11.Real));
                 sw.WriteLine(formfloat(dsx11.Imag));

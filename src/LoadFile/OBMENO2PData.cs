@@ -143,8 +143,8 @@ namespace LoadFile
                 {
                     // Any parse or format failure, including a short header or a bad number, is
                     // reported as this one exception. numstrings is the count of lines processed
-                    // before the failing one.
-                    throw new Exception("S2P file " + filename + " line " + numstrings.ToString() + " is corrupted");
+                    // before the failing one, so the failing line is the next.
+                    throw new Exception("S2P file " + filename + " line " + (numstrings + 1).ToString() + " is corrupted");
                 }
             }
             else
@@ -383,7 +383,7 @@ namespace LoadFile
                 for (int count = 0; count < NumPoints; count++)
                 {
                     // Columns are written in the same S11, S21, S12, S22 order the loader expects.
-                    outs.Write("{0,0:F12}", (multiplier * this.FreqList[count]));
+                    outs.Write(string.Format(CultureInfo.InvariantCulture, "{0,0:F12}", (multiplier * this.FreqList[count])));
                     tempc = ConvertSParamOut(readmode, this.S11[count]);
                     outs.Write(formfloat(tempc.Real));
                     outs.Write(formfloat(tempc.Imag));
@@ -413,11 +413,11 @@ namespace LoadFile
             string s = "";
             if (n < this.fzero)
             {
-                s = string.Format(" {0,0:E8}", n);
+                s = string.Format(CultureInfo.InvariantCulture, " {0,0:E8}", n);
             }
             else
             {
-                s = string.Format("  {0,0:E8}", n);
+                s = string.Format(CultureInfo.InvariantCulture, "  {0,0:E8}", n);
             }
             return (s);
         }
@@ -455,8 +455,8 @@ namespace LoadFile
                         spang = (double)k180DPi * Math.Atan2(spimag, spreal);
                         break;
                     case ConvMode.RealImag:
-                        spdbmag = Math.Sqrt(spreal * spreal + spimag * spimag);
-                        spang = Math.Atan2(spimag, spreal);
+                        spdbmag = spreal;
+                        spang = spimag;
                         break;
                 }
             }

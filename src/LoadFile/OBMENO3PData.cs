@@ -134,7 +134,7 @@ namespace LoadFile
                 // Each frequency point is written as three lines of three pairs, row by row: S11
                 // S12 S13, then S21 S22 S23, then S31 S32 S33. The local names are swapped
                 // relative to the property they hold.
-                sw.Write("{0,0:F12}", multiplier * FreqList[i]);
+                sw.Write(string.Format(CultureInfo.InvariantCulture, "{0,0:F12}", multiplier * FreqList[i]));
                 DoubleComplex dsx11 = ConvertSParamOut(cnvmode, S11[i]);
                 sw.Write(formfloat(dsx11.Real));
                 sw.Write(formfloat(dsx11.Imag));

@@ -258,7 +258,7 @@ namespace LoadFile
             for (int i = 0; i < NumPoints; i++) {
                 // Each point is written as four lines of four pairs, row by row; the local names
                 // are swapped relative to the property they hold.
-                sw.Write("{0,0:F12}", multiplier * FreqList[i]);
+                sw.Write(string.Format(CultureInfo.InvariantCulture, "{0,0:F12}", multiplier * FreqList[i]));
                 DoubleComplex dsx11 = ConvertSParamOut(cnvmode, S11[i]);
                 sw.Write(formfloat(dsx11.Real));
                 sw.Write(formfloat(dsx11.Imag));

@@ -167,8 +167,9 @@ namespace ParameterEntry {
 				break;
 			case NumericTextBox.Action.Termination:
 				// If the typed text is rejected with a FormatException or
-				// InvalidOperationException, the box is reset to the stored value. Either way the
-				// finally block ends editing and reports Error.None.
+				// InvalidOperationException, the box is reset to the stored value and NotValid is
+				// reported. Either way the finally block ends editing and raises the end event.
+				NumericParameter.Error entryError = NumericParameter.Error.None;
 				try {
 					ConvertToNumeric.UnitsMultiplier unitsMultiplier =
 							DisplayUnits;
@@ -176,14 +177,16 @@ namespace ParameterEntry {
 						               unitsMultiplier);
 				}
 				catch (FormatException) {
+					entryError = NumericParameter.Error.NotValid;
 					RefreshParameterValueDisplay();
 				}
 				catch (InvalidOperationException) {
+					entryError = NumericParameter.Error.NotValid;
 					RefreshParameterValueDisplay();
 				}
 				finally {
 					NumericEntryTextBox.Editing = false;
-					RaiseEndUserEntryEvent(NumericParameter.Error.None);
+					RaiseEndUserEntryEvent(entryError);
 				}
 				break;
 			case NumericTextBox.Action.Escape:
@@ -280,7 +283,7 @@ namespace ParameterEntry {
 			// set up the parameter format.
 			//
 
-			InitializeParameterFormat ();
+			InitializeParameterFormat (parameter.Type);
 
 			DisplayUnitsType = DisplayUnitsBehavior.Constant;
 

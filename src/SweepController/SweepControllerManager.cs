@@ -38,10 +38,11 @@ namespace SweepController
         {
             // With no subscriber the error is dropped silently; the handler runs on the sweep
             // thread, not the UI thread.
-            if (ErrorEvent != null)
+            ErrorEventDelegate handler = ErrorEvent;
+            if (handler != null)
             {
                 ErrorEventArgs args = new ErrorEventArgs(errorMessage);
-                ErrorEvent(this, args);
+                handler(this, args);
             }
         }
 
@@ -55,10 +56,11 @@ namespace SweepController
         {
             // Raised from the sweep thread, so a Windows Forms subscriber must marshal to the UI
             // thread before touching controls.
-            if (PercentageCompleteEvent != null)
+            PercentageCompleteEventDelegate handler = PercentageCompleteEvent;
+            if (handler != null)
             {
                 PercentageCompleteEventArgs args = new PercentageCompleteEventArgs(percentageComplete);
-                PercentageCompleteEvent(this, args);
+                handler(this, args);
             }
         }
 
@@ -73,10 +75,10 @@ namespace SweepController
                 if (plotType == PlotType.UncVsFreq)
                 {
                     TheThread = new Thread(sweepProcessorObj.SweepUncertaintyFrequnecy);
-                    // Spins until the new thread reports alive, so StopSweep called right after
-                    // this returns has a running thread to abort.
+                    // Spins until the new thread has started, so StopSweep called right after
+                    // this returns has a started thread to abort, even one that has already ended.
                     TheThread.Start();
-                    while (!TheThread.IsAlive);
+                    while ((TheThread.ThreadState & ThreadState.Unstarted) != 0);
                 }
 
                 else if (plotType == PlotType.UncVsDUTGain)
@@ -84,14 +86,14 @@ namespace SweepController
                     TheThread = new Thread(sweepProcessorObj.SweepGain);
 
                     TheThread.Start();
-                    while (!TheThread.IsAlive);
+                    while ((TheThread.ThreadState & ThreadState.Unstarted) != 0);
                 }
                 else
                 {
                     TheThread = new Thread(sweepProcessorObj.SweepGainFrequnecy);
 
                     TheThread.Start();
-                    while (!TheThread.IsAlive);
+                    while ((TheThread.ThreadState & ThreadState.Unstarted) != 0);
                 }
             }
             catch (ObjectDisposedException) { TheThread.Abort(); } 

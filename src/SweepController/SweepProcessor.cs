@@ -768,12 +768,13 @@ namespace SweepController
         /// <param name="percentageComplete">The percentage complete.</param>
         private void RaisePercentageCompleteEvent(int percentageComplete)
         {
-            // The field is read twice, once for the null test and once for the call, so a handler
-            // removed between the two reads can leave a null delegate being invoked.
-            if (PercentageCompleteEventDelegateObj != null)
+            // The field is read once, so a handler removed during the sweep cannot leave a null
+            // delegate being invoked.
+            PercentageCompleteEventDelegate handler = PercentageCompleteEventDelegateObj;
+            if (handler != null)
             {
                 PercentageCompleteEventArgs e = new PercentageCompleteEventArgs(percentageComplete);
-                PercentageCompleteEventDelegateObj(this, e);
+                handler(this, e);
             }
         }
 
@@ -783,10 +784,11 @@ namespace SweepController
         /// <param name="errorMessage">The error message.</param>
         private void RaiseErrorEvent(string errorMessage)
         {
-            if (ErrorEventDelegateObj != null)
+            ErrorEventDelegate handler = ErrorEventDelegateObj;
+            if (handler != null)
             {
                 ErrorEventArgs e = new ErrorEventArgs(errorMessage);
-                ErrorEventDelegateObj(this, e);
+                handler(this, e);
             }
         }
 

@@ -60,7 +60,14 @@ namespace Library.MessagingThread
                         {
                             if (MessageCallbacks[newMessage] != null)
                             {
-                                MessageCallbacks[newMessage]();
+                                // A handler that fails ends only its own message, not the loop.
+                                try
+                                {
+                                    MessageCallbacks[newMessage]();
+                                }
+                                catch (Exception exception) when (!(exception is ThreadAbortException))
+                                {
+                                }
                             }
                         }
                     }

@@ -137,7 +137,8 @@ namespace Library.ParameterFormatting
         MultipliedValue = MultipliedValue / 10;
         if (3 == Integral_3_Digits)                          // ----- if at "thousands" place
         {
-          if (ThousandsSeperators.None != FractionalThousandsSeperator)   // if needed, add the separator
+          // No separator goes before the first significant digit, which replaces the result.
+          if (ThousandsSeperators.None != FractionalThousandsSeperator && (!SignificantDigitsOnly || SignificantDigitShown))   // if needed, add the separator
           {
             ResultString = GetSeperatorString(FractionalThousandsSeperator) + ResultString;
           } // if
@@ -230,6 +231,9 @@ namespace Library.ParameterFormatting
       // so 1.234 with 2 places becomes 123.4; the digit loops below then read digits with % 10 and
       // / 10.
       DoubleValue *= System.Math.Pow(10, DecimalPlaces);  // shift n-number of decimals to the left to make room for the fractional part of the number
+      // An infinite value, or one too large to scale, would never end the digit loops below.
+      if (double.IsInfinity(DoubleValue))
+        return Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
       Fractional = DoubleValue - System.Math.Floor(DoubleValue);
       // Only a leftover above one half rounds up, so exactly .5 is dropped rather than rounded:
       // 123.5 stays 123 while 123.6 becomes 124.
