@@ -21,22 +21,22 @@ namespace FileOperations
 
         public void SaveUncertaintyDataForFrequencySweep(string fileName, UncertaintyForFrequnecyStruct uncertaintyDataStruct, TextFileType fileType)
         {
-            string str11;
-            string unpad = "";
-            string str2 = "";
+            string savedNewLine;
+            string field = "";
+            string line = "";
             // The row count comes from the frequency list. The uncertainty and noise-figure lists
             // must hold at least as many items, or indexing past their end throws.
             int count = uncertaintyDataStruct.FrequencyDataList.Count;
-            string str6 = string.Empty;
+            string delimiterName = string.Empty;
             if (fileType == TextFileType.CSV)
             {
                 this.tabchar = ",";
-                str6 = "COMMA";
+                delimiterName = "COMMA";
             }
             else
             {
                 this.tabchar = "\t";
-                str6 = "TAB";
+                delimiterName = "TAB";
             }
             // FileMode.Create truncates an existing file. FileShare.None makes the open fail while
             // another handle holds the file. Any IO exception reaches the caller.
@@ -44,59 +44,58 @@ namespace FileOperations
             {
                 using (StreamWriter writer = new StreamWriter(stream))
                 {
-                    str11 = writer.NewLine;
+                    savedNewLine = writer.NewLine;
                     // Lines end with the platform newline, which is CRLF on Windows.
                     writer.NewLine = Environment.NewLine;
-                    unpad = this.commentTag + this.applicationName;
-                    writer.WriteLine(unpad);
+                    field = this.commentTag + this.applicationName;
+                    writer.WriteLine(field);
                     DateTime now = DateTime.Now;
-                    unpad = now.ToString();
+                    field = now.ToString();
                     // DateTime.ToString follows the current culture. Spaces become dots so the
                     // timestamp line holds no blanks.
-                    writer.WriteLine(this.commentTag + unpad.Replace(' ', '.'));
-                    string str5 = this.commentTag + "DELIMITER:";
-                    // Labels are padded to 14 characters and values to 18 (0x12) so the header
+                    writer.WriteLine(this.commentTag + field.Replace(' ', '.'));
+                    string headerLine = this.commentTag + "DELIMITER:";
+                    // Labels are padded to 14 characters and values to 18 so the header
                     // fields line up. Longer text is never cut.
-                    str5 = this.padright(14, str5);
-                    unpad = str6;
-                    unpad = this.padright(0x12, unpad);
-                    str5 = str5 + this.tabchar + unpad;
-                    writer.WriteLine(str5);
-                    str5 = this.commentTag + "PLOTTYPE:";
-                    str5 = this.padright(14, str5);
-                    unpad = "NF Uncertainty vs. Frequency";
-                    unpad = this.padright(0x12, unpad);
-                    str5 = str5 + this.tabchar + unpad;
-                    writer.WriteLine(str5);
-                    str2 = "";
-                    string str7 = "PNT";
-                    unpad = "FREQ.GHZ";
-                    string str9 = "Upper Unc.dB";
-                    string str8 = "Lower Unc.dB";
-                    string str10 = "Noise Figure.dB";
+                    headerLine = this.padright(14, headerLine);
+                    field = delimiterName;
+                    field = this.padright(18, field);
+                    headerLine = headerLine + this.tabchar + field;
+                    writer.WriteLine(headerLine);
+                    headerLine = this.commentTag + "PLOTTYPE:";
+                    headerLine = this.padright(14, headerLine);
+                    field = "NF Uncertainty vs. Frequency";
+                    field = this.padright(18, field);
+                    headerLine = headerLine + this.tabchar + field;
+                    writer.WriteLine(headerLine);
+                    line = "";
+                    string pointColumn = "PNT";
+                    field = "FREQ.GHZ";
+                    string upperHeading = "Upper Unc.dB";
+                    string lowerHeading = "Lower Unc.dB";
+                    string noiseFigureHeading = "Noise Figure.dB";
                     // Column order is point, x value, upper, noise figure, lower. Each data row
                     // below must keep this order.
-                    str2 = str7 + this.tabchar + unpad + this.tabchar + str9 + this.tabchar + str10 + this.tabchar + str8;
-                    str7 = "";
-                    writer.WriteLine(str2);
+                    line = pointColumn + this.tabchar + field + this.tabchar + upperHeading + this.tabchar + noiseFigureHeading + this.tabchar + lowerHeading;
+                    pointColumn = "";
+                    writer.WriteLine(line);
                     for (int i = 0; i < count; i++)
                     {
-                        str2 = "";
-                        int num3 = i + 1;
-                        str7 = num3.ToString();
-                        str7 = str7.Trim();
+                        line = "";
+                        pointColumn = (i + 1).ToString();
+                        pointColumn = pointColumn.Trim();
                         // Frequency is written with 9 decimals and dB values with 4. Alignment 0
                         // adds no padding. The decimal separator follows the current culture.
-                        unpad = string.Format("{0,0:F9}", uncertaintyDataStruct.FrequencyDataList[i]);
-                        string str4 = string.Format("{0,0:F4}", uncertaintyDataStruct.UpperUncertaintyDataList[i]);
-                        string str3 = string.Format("{0,0:F4}", uncertaintyDataStruct.NoiseFigureDataList[i]);
-                        string str = string.Format("{0,0:F4}", uncertaintyDataStruct.LowerUncertaintyDataList[i]);
-                        str4 = str4 + this.tabchar + str3 + this.tabchar + str;
-                        str2 = str2 + str7 + this.tabchar + unpad + this.tabchar + str4;
-                        str7 = "";
-                        writer.WriteLine(str2);
+                        field = string.Format("{0,0:F9}", uncertaintyDataStruct.FrequencyDataList[i]);
+                        string values = string.Format("{0,0:F4}", uncertaintyDataStruct.UpperUncertaintyDataList[i]);
+                        string noiseFigure = string.Format("{0,0:F4}", uncertaintyDataStruct.NoiseFigureDataList[i]);
+                        string lowerUncertainty = string.Format("{0,0:F4}", uncertaintyDataStruct.LowerUncertaintyDataList[i]);
+                        values = values + this.tabchar + noiseFigure + this.tabchar + lowerUncertainty;
+                        line = line + pointColumn + this.tabchar + field + this.tabchar + values;
+                        pointColumn = "";
+                        writer.WriteLine(line);
                     }
-                    writer.NewLine = str11;
+                    writer.NewLine = savedNewLine;
                 }
             }
         }
@@ -107,70 +106,69 @@ namespace FileOperations
         /// </summary>
         public void SaveUncertaintyDataForGainSweep(string fileName, UncertaintyForGainStruct uncertaintyDataStruct, TextFileType fileType)
         {
-            string str11;
-            string unpad = "";
-            string str2 = "";
+            string savedNewLine;
+            string field = "";
+            string line = "";
             int count = uncertaintyDataStruct.GainDataList.Count;
-            string str6 = string.Empty;
+            string delimiterName = string.Empty;
             if (fileType == TextFileType.CSV)
             {
                 this.tabchar = ",";
-                str6 = "COMMA";
+                delimiterName = "COMMA";
             }
             else
             {
                 this.tabchar = "\t";
-                str6 = "TAB";
+                delimiterName = "TAB";
             }
             using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.None))
             {
                 using (StreamWriter writer = new StreamWriter(stream))
                 {
-                    str11 = writer.NewLine;
+                    savedNewLine = writer.NewLine;
                     writer.NewLine = Environment.NewLine;
-                    unpad = this.commentTag + this.applicationName;
-                    writer.WriteLine(unpad);
+                    field = this.commentTag + this.applicationName;
+                    writer.WriteLine(field);
                     DateTime now = DateTime.Now;
-                    unpad = now.ToString();
-                    writer.WriteLine(this.commentTag + unpad.Replace(' ', '.'));
-                    string str5 = this.commentTag + "DELIMITER:";
-                    str5 = this.padright(14, str5);
-                    unpad = str6;
-                    unpad = this.padright(0x12, unpad);
-                    str5 = str5 + this.tabchar + unpad;
-                    writer.WriteLine(str5);
-                    str5 = this.commentTag + "PLOTTYPE:";
-                    str5 = this.padright(14, str5);
-                    unpad = "NF Uncertainty vs. Gain";
-                    unpad = this.padright(0x12, unpad);
-                    str5 = str5 + this.tabchar + unpad;
-                    writer.WriteLine(str5);
-                    str2 = "";
-                    string str7 = "PNT";
-                    unpad = "Gain.dB";
-                    string str9 = "Upper Unc.dB";
-                    string str8 = "Lower Unc.dB";
-                    string str10 = "Noise Figure.dB";
-                    str2 = str7 + this.tabchar + unpad + this.tabchar + str9 + this.tabchar + str10 + this.tabchar + str8;
-                    str7 = "";
-                    writer.WriteLine(str2);
+                    field = now.ToString();
+                    writer.WriteLine(this.commentTag + field.Replace(' ', '.'));
+                    string headerLine = this.commentTag + "DELIMITER:";
+                    headerLine = this.padright(14, headerLine);
+                    field = delimiterName;
+                    field = this.padright(18, field);
+                    headerLine = headerLine + this.tabchar + field;
+                    writer.WriteLine(headerLine);
+                    headerLine = this.commentTag + "PLOTTYPE:";
+                    headerLine = this.padright(14, headerLine);
+                    field = "NF Uncertainty vs. Gain";
+                    field = this.padright(18, field);
+                    headerLine = headerLine + this.tabchar + field;
+                    writer.WriteLine(headerLine);
+                    line = "";
+                    string pointColumn = "PNT";
+                    field = "Gain.dB";
+                    string upperHeading = "Upper Unc.dB";
+                    string lowerHeading = "Lower Unc.dB";
+                    string noiseFigureHeading = "Noise Figure.dB";
+                    line = pointColumn + this.tabchar + field + this.tabchar + upperHeading + this.tabchar + noiseFigureHeading + this.tabchar + lowerHeading;
+                    pointColumn = "";
+                    writer.WriteLine(line);
                     for (int i = 0; i < count; i++)
                     {
-                        str2 = "";
-                        int num3 = i + 1;
-                        str7 = num3.ToString();
-                        str7 = str7.Trim();
+                        line = "";
+                        pointColumn = (i + 1).ToString();
+                        pointColumn = pointColumn.Trim();
                         // Gain is written with 6 decimals, not the 9 used for frequency.
-                        unpad = string.Format("{0,0:F6}", uncertaintyDataStruct.GainDataList[i]);
-                        string str4 = string.Format("{0,0:F4}", uncertaintyDataStruct.UpperUncertaintyDataList[i]);
-                        string str3 = string.Format("{0,0:F4}", uncertaintyDataStruct.NoiseFigureDataList[i]);
-                        string str = string.Format("{0,0:F4}", uncertaintyDataStruct.LowerUncertaintyDataList[i]);
-                        str4 = str4 + this.tabchar + str3 + this.tabchar + str;
-                        str2 = str2 + str7 + this.tabchar + unpad + this.tabchar + str4;
-                        str7 = "";
-                        writer.WriteLine(str2);
+                        field = string.Format("{0,0:F6}", uncertaintyDataStruct.GainDataList[i]);
+                        string values = string.Format("{0,0:F4}", uncertaintyDataStruct.UpperUncertaintyDataList[i]);
+                        string noiseFigure = string.Format("{0,0:F4}", uncertaintyDataStruct.NoiseFigureDataList[i]);
+                        string lowerUncertainty = string.Format("{0,0:F4}", uncertaintyDataStruct.LowerUncertaintyDataList[i]);
+                        values = values + this.tabchar + noiseFigure + this.tabchar + lowerUncertainty;
+                        line = line + pointColumn + this.tabchar + field + this.tabchar + values;
+                        pointColumn = "";
+                        writer.WriteLine(line);
                     }
-                    writer.NewLine = str11;
+                    writer.NewLine = savedNewLine;
                 }
             }
         }
@@ -181,65 +179,64 @@ namespace FileOperations
         /// </summary>
         public void SaveReceiverGainDataForFrequencySweep(string fileName, GainForFrequnecyStruct receiverGainDataStruct, TextFileType fileType)
         {
-            string str7;
-            string unpad = "";
-            string str2 = "";
+            string savedNewLine;
+            string field = "";
+            string line = "";
             int count = receiverGainDataStruct.FrequnecyDataList.Count;
-            string str6 = string.Empty;
+            string delimiterName = string.Empty;
             if (fileType == TextFileType.CSV)
             {
                 this.tabchar = ",";
-                str6 = "COMMA";
+                delimiterName = "COMMA";
             }
             else
             {
                 this.tabchar = "\t";
-                str6 = "TAB";
+                delimiterName = "TAB";
             }
             using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.None))
             {
                 using (StreamWriter writer = new StreamWriter(stream))
                 {
-                    str7 = writer.NewLine;
+                    savedNewLine = writer.NewLine;
                     writer.NewLine = Environment.NewLine;
-                    unpad = this.commentTag + this.applicationName;
-                    writer.WriteLine(unpad);
+                    field = this.commentTag + this.applicationName;
+                    writer.WriteLine(field);
                     DateTime now = DateTime.Now;
-                    unpad = now.ToString();
-                    writer.WriteLine(this.commentTag + unpad.Replace(' ', '.'));
-                    string str5 = this.commentTag + "DELIMITER:";
-                    str5 = this.padright(14, str5);
-                    unpad = str6;
-                    unpad = this.padright(0x12, unpad);
-                    str5 = str5 + this.tabchar + unpad;
-                    writer.WriteLine(str5);
-                    str5 = this.commentTag + "PLOTTYPE:";
-                    str5 = this.padright(14, str5);
-                    unpad = "Receiver Gain vs. Frequency";
-                    unpad = this.padright(0x12, unpad);
-                    str5 = str5 + this.tabchar + unpad;
-                    writer.WriteLine(str5);
-                    str2 = "";
-                    string str3 = "PNT";
-                    unpad = "FREQ.GHZ";
-                    string str4 = "Receiver Gain.dB";
-                    str2 = str3 + this.tabchar + unpad + this.tabchar + str4;
-                    str3 = "";
-                    writer.WriteLine(str2);
+                    field = now.ToString();
+                    writer.WriteLine(this.commentTag + field.Replace(' ', '.'));
+                    string headerLine = this.commentTag + "DELIMITER:";
+                    headerLine = this.padright(14, headerLine);
+                    field = delimiterName;
+                    field = this.padright(18, field);
+                    headerLine = headerLine + this.tabchar + field;
+                    writer.WriteLine(headerLine);
+                    headerLine = this.commentTag + "PLOTTYPE:";
+                    headerLine = this.padright(14, headerLine);
+                    field = "Receiver Gain vs. Frequency";
+                    field = this.padright(18, field);
+                    headerLine = headerLine + this.tabchar + field;
+                    writer.WriteLine(headerLine);
+                    line = "";
+                    string pointColumn = "PNT";
+                    field = "FREQ.GHZ";
+                    string gainHeading = "Receiver Gain.dB";
+                    line = pointColumn + this.tabchar + field + this.tabchar + gainHeading;
+                    pointColumn = "";
+                    writer.WriteLine(line);
                     for (int i = 0; i < count; i++)
                     {
-                        str2 = "";
-                        int num3 = i + 1;
-                        str3 = num3.ToString();
-                        str3 = str3.Trim();
+                        line = "";
+                        pointColumn = (i + 1).ToString();
+                        pointColumn = pointColumn.Trim();
                         // Uses the same F9 and F4 formats as the string.Format calls above.
-                        unpad = $"{receiverGainDataStruct.FrequnecyDataList[i]:F9}";
-                        string str = $"{receiverGainDataStruct.GainDataList[i]:F4}";
-                        str2 = str2 + str3 + this.tabchar + unpad + this.tabchar + str;
-                        str3 = "";
-                        writer.WriteLine(str2);
+                        field = $"{receiverGainDataStruct.FrequnecyDataList[i]:F9}";
+                        string gain = $"{receiverGainDataStruct.GainDataList[i]:F4}";
+                        line = line + pointColumn + this.tabchar + field + this.tabchar + gain;
+                        pointColumn = "";
+                        writer.WriteLine(line);
                     }
-                    writer.NewLine = str7;
+                    writer.NewLine = savedNewLine;
                 }
             }
         }
