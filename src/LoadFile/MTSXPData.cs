@@ -28,8 +28,8 @@ namespace LoadFile
         /// </summary>
         protected IDictionary<SparamSXPEnum, List<DoubleComplex>> list;
 
-        protected double kPiD180 = 2.0 * Math.Asin(1.0) / 180;
-        protected double k180DPi = 180 / (2 * Math.Asin(1.0));
+        protected double kPiD180 = Math.PI / 180;
+        protected double k180DPi = 180 / Math.PI;
         protected double valTen = 10;
         protected double onedtwenty = 1 / 20.0;
         protected DoubleComplex zeroVal = new DoubleComplex(0.0, 0.0);
@@ -346,8 +346,8 @@ namespace LoadFile
                 case ConvMode.LogMagPhase:
 
                     // switch the mode to Mag/Phase
-                    spmag = Math.Pow((double)valTen, (onedtwenty * spmag));
-                    spang = spang * (double)kPiD180;
+                    spmag = Math.Pow(valTen, (onedtwenty * spmag));
+                    spang = spang * kPiD180;
                     
                     sre = spmag * Math.Cos(spang);
                     sim = spmag * Math.Sin(spang);
@@ -355,7 +355,7 @@ namespace LoadFile
 
                 case ConvMode.MagPhase:
 
-                    spang = spang * (double)kPiD180;
+                    spang = spang * kPiD180;
                     
                     sre = spmag * Math.Cos(spang);
                     sim = spmag * Math.Sin(spang);
@@ -476,8 +476,8 @@ namespace LoadFile
             double spreal;
             double spimag;
 
-            spreal = (double)rei.Real;
-            spimag = (double)rei.Imag;
+            spreal = rei.Real;
+            spimag = rei.Imag;
 
             // Zero passes through unchanged, which avoids log10(0) in dB mode.
             if (rei.Real != fzero || rei.Imag != fzero)
@@ -485,12 +485,12 @@ namespace LoadFile
                 switch (convmode)
                 {
                     case ConvMode.LogMagPhase:
-                        spdbmag = (double)valTen * Math.Log10(spreal * spreal + spimag * spimag);
-                        spang = (double)k180DPi * Math.Atan2(spimag, spreal);
+                        spdbmag = valTen * Math.Log10(spreal * spreal + spimag * spimag);
+                        spang = k180DPi * Math.Atan2(spimag, spreal);
                         break;
                     case ConvMode.MagPhase:
                         spdbmag = Math.Sqrt(spreal * spreal + spimag * spimag);
-                        spang = (double)k180DPi * Math.Atan2(spimag, spreal);
+                        spang = k180DPi * Math.Atan2(spimag, spreal);
                         break;
                     case ConvMode.RealImag:
                         spdbmag = spreal;

@@ -106,7 +106,7 @@ namespace LoadFile
                 delimitedarray = delimiter.ToCharArray();
                 wordArray = null;
 
-                freqmultiplier = (double)1000000000;
+                freqmultiplier = 1000000000;
                 datastring = null;
 
                 hasNF = false;
@@ -165,19 +165,19 @@ namespace LoadFile
                             datastring = wordArray[1];
                             if (datastring == "FREQ1.HZ")
                             {
-                                freqmultiplier = (double)1;
+                                freqmultiplier = 1;
                             }
                             else if (datastring == "FREQ1.KHZ")
                             {
-                                freqmultiplier = (double)1000;
+                                freqmultiplier = 1000;
                             }
                             else if (datastring == "FREQ1.MHZ")
                             {
-                                freqmultiplier = (double)1000000;
+                                freqmultiplier = 1000000;
                             }
                             else if (datastring == "FREQ1.GHZ")
                             {
-                                freqmultiplier = (double)1000000000;
+                                freqmultiplier = 1000000000;
                             }
                             else
                             {

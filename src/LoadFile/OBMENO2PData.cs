@@ -25,10 +25,10 @@ namespace LoadFile
         private List<DoubleComplex> s11, s12, s21, s22;
 
         /// <summary>
-        /// Degrees to radians: 2*asin(1) is pi, so 90 degrees times this gives pi/2.
+        /// Degrees to radians: 90 degrees times this gives pi/2.
         /// </summary>
-        private double kPiD180 = 2.0 * Math.Asin(1.0) / 180;
-        private double k180DPi = 180 / (2 * Math.Asin(1.0));
+        private double kPiD180 = Math.PI / 180;
+        private double k180DPi = 180 / Math.PI;
         private double valTen = 10;
         /// <summary>
         /// Used as 10^(dB/20): -20 dB gives a linear magnitude of 0.1.
@@ -315,8 +315,8 @@ namespace LoadFile
                 case ConvMode.LogMagPhase:
 
                     // switch the mode to Mag/Phase
-                    spmag = Math.Pow((double)valTen, (onedtwenty * spmag));
-                    spang = spang * (double)kPiD180;
+                    spmag = Math.Pow(valTen, (onedtwenty * spmag));
+                    spang = spang * kPiD180;
                     
                     sre = spmag * Math.Cos(spang);
                     sim = spmag * Math.Sin(spang);
@@ -324,7 +324,7 @@ namespace LoadFile
 
                 case ConvMode.MagPhase:
 
-                    spang = spang * (double)kPiD180;
+                    spang = spang * kPiD180;
                     
                     sre = spmag * Math.Cos(spang);
                     sim = spmag * Math.Sin(spang);
@@ -436,8 +436,8 @@ namespace LoadFile
             double spreal;
             double spimag;
 
-            spreal = (double)rei.Real;
-            spimag = (double)rei.Imag;
+            spreal = rei.Real;
+            spimag = rei.Imag;
 
             // Zero is passed through unchanged. In dB mode, log10 of a zero magnitude would
             // otherwise give negative infinity.
@@ -447,12 +447,12 @@ namespace LoadFile
                 {
                     case ConvMode.LogMagPhase:
                         // 10*log10(|S|^2) equals 20*log10(|S|): a magnitude of 0.1 gives -20 dB.
-                        spdbmag = (double)valTen * Math.Log10(spreal * spreal + spimag * spimag);
-                        spang = (double)k180DPi * Math.Atan2(spimag, spreal);
+                        spdbmag = valTen * Math.Log10(spreal * spreal + spimag * spimag);
+                        spang = k180DPi * Math.Atan2(spimag, spreal);
                         break;
                     case ConvMode.MagPhase:
                         spdbmag = Math.Sqrt(spreal * spreal + spimag * spimag);
-                        spang = (double)k180DPi * Math.Atan2(spimag, spreal);
+                        spang = k180DPi * Math.Atan2(spimag, spreal);
                         break;
                     case ConvMode.RealImag:
                         spdbmag = spreal;

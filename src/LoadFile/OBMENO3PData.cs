@@ -132,33 +132,32 @@ namespace LoadFile
         {
             for (int i = 0; i < NumPoints; i++) {
                 // Each frequency point is written as three lines of three pairs, row by row: S11
-                // S12 S13, then S21 S22 S23, then S31 S32 S33. The local names are swapped
-                // relative to the property they hold.
+                // S12 S13, then S21 S22 S23, then S31 S32 S33.
                 sw.Write(string.Format(CultureInfo.InvariantCulture, "{0,0:F12}", multiplier * FreqList[i]));
                 DoubleComplex dsx11 = ConvertSParamOut(cnvmode, S11[i]);
                 sw.Write(formfloat(dsx11.Real));
                 sw.Write(formfloat(dsx11.Imag));
-                DoubleComplex dsx21 = ConvertSParamOut(cnvmode, S12[i]);
-                sw.Write(formfloat(dsx21.Real));
-                sw.Write(formfloat(dsx21.Imag));
-                DoubleComplex dsx31 = ConvertSParamOut(cnvmode, S13[i]);
-                sw.Write(formfloat(dsx31.Real));
-                sw.WriteLine(formfloat(dsx31.Imag));
-                DoubleComplex dsx12 = ConvertSParamOut(cnvmode, S21[i]);
+                DoubleComplex dsx12 = ConvertSParamOut(cnvmode, S12[i]);
                 sw.Write(formfloat(dsx12.Real));
                 sw.Write(formfloat(dsx12.Imag));
+                DoubleComplex dsx13 = ConvertSParamOut(cnvmode, S13[i]);
+                sw.Write(formfloat(dsx13.Real));
+                sw.WriteLine(formfloat(dsx13.Imag));
+                DoubleComplex dsx21 = ConvertSParamOut(cnvmode, S21[i]);
+                sw.Write(formfloat(dsx21.Real));
+                sw.Write(formfloat(dsx21.Imag));
                 DoubleComplex dsx22 = ConvertSParamOut(cnvmode, S22[i]);
                 sw.Write(formfloat(dsx22.Real));
                 sw.Write(formfloat(dsx22.Imag));
-                DoubleComplex dsx32 = ConvertSParamOut(cnvmode, S23[i]);
-                sw.Write(formfloat(dsx32.Real));
-                sw.WriteLine(formfloat(dsx32.Imag));
-                DoubleComplex dsx13 = ConvertSParamOut(cnvmode, S31[i]);
-                sw.Write(formfloat(dsx13.Real));
-                sw.Write(formfloat(dsx13.Imag));
-                DoubleComplex dsx23 = ConvertSParamOut(cnvmode, S32[i]);
+                DoubleComplex dsx23 = ConvertSParamOut(cnvmode, S23[i]);
                 sw.Write(formfloat(dsx23.Real));
-                sw.Write(formfloat(dsx23.Imag));
+                sw.WriteLine(formfloat(dsx23.Imag));
+                DoubleComplex dsx31 = ConvertSParamOut(cnvmode, S31[i]);
+                sw.Write(formfloat(dsx31.Real));
+                sw.Write(formfloat(dsx31.Imag));
+                DoubleComplex dsx32 = ConvertSParamOut(cnvmode, S32[i]);
+                sw.Write(formfloat(dsx32.Real));
+                sw.Write(formfloat(dsx32.Imag));
                 DoubleComplex dsx33 = ConvertSParamOut(cnvmode, S33[i]);
                 sw.Write(formfloat(dsx33.Real));
                 sw.WriteLine(formfloat(dsx33.Imag));
