@@ -98,7 +98,7 @@ namespace CalculateEngine
 
             // A dB accuracy is turned into a linear fractional error. For example, 0.1 dB gives
             // 10^0.01 minus 1, which is about 0.0233.
-            double apowersensoraccuracy = NMathFunctions.Pow(10, (algoParameterObj.PowerSensorAccuracy / EXPONENT_DIVIDER_10)) - 1.0;
+            double apowersensoraccuracy = NMathFunctions.Pow(LOG_BASE, (algoParameterObj.PowerSensorAccuracy / EXPONENT_DIVIDER_10)) - 1.0;
             // The magnitude of 1 plus the error times a random phasor lies between 1 minus the
             // error and 1 plus the error.
             double RCVRCompressionValue = NMathFunctions.Abs(1 + cPowerSensorAccuracyPhaseAngle * apowersensoraccuracy);
@@ -149,10 +149,10 @@ namespace CalculateEngine
             // by the receiver match.
             DoubleComplex Tuner = S11 + (S21 * S12 * algoParameterObj.RCVRMatch * cRCVRMatchPhaseAngle) / (1.0 - S22 * algoParameterObj.RCVRMatch * cRCVRMatchPhaseAngle);
 
-            double DUTMismatchValue = (1 - NMathFunctions.Pow(NMathFunctions.Abs(algoParameterObj.TerminationMatch), 2))
-                                        * (1 - NMathFunctions.Pow(NMathFunctions.Abs(algoParameterObj.RCVRMatch), 2));
-            double MismatchAdjustValue = NMathFunctions.Pow(NMathFunctions.Abs(1 - Tuner * algoParameterObj.TerminationMatch * cTerminationMatchPhaseAngle), 2)
-                                        * NMathFunctions.Pow(NMathFunctions.Abs(1 - S22 * algoParameterObj.RCVRMatch * cRCVRMatchPhaseAngle), 2);
+            double DUTMismatchValue = (1 - NMathFunctions.Pow(NMathFunctions.Abs(algoParameterObj.TerminationMatch), PERFECT_SQUARE))
+                                        * (1 - NMathFunctions.Pow(NMathFunctions.Abs(algoParameterObj.RCVRMatch), PERFECT_SQUARE));
+            double MismatchAdjustValue = NMathFunctions.Pow(NMathFunctions.Abs(1 - Tuner * algoParameterObj.TerminationMatch * cTerminationMatchPhaseAngle), PERFECT_SQUARE)
+                                        * NMathFunctions.Pow(NMathFunctions.Abs(1 - S22 * algoParameterObj.RCVRMatch * cRCVRMatchPhaseAngle), PERFECT_SQUARE);
             // The mismatch factor is (1-|ΓT|²)(1-|ΓR|²) divided by the squared magnitudes of the
             // two mismatch denominators.
             double EOLP_EORMValue = DUTMismatchValue / MismatchAdjustValue;
@@ -251,12 +251,12 @@ namespace CalculateEngine
             M1[1, 0] = 1;
             M1[1, 1] = CALKIT_LOADMATCH * cDUTLoadMatchPhaseAngle;
 
-            DoubleComplex dvariable2 = NMathFunctions.Determinant(M1);
+            DoubleComplex determinantM1 = NMathFunctions.Determinant(M1);
             DoubleComplexMatrix di1 = new DoubleComplexMatrix(2, 2);
             // Each block of this form turns a 2x2 S-parameter matrix into its transfer (T) form so
             // that stages can be cascaded by matrix product. Every entry is divided by the [1,0]
             // term, which is S21. For M1 that term is fixed at 1.
-            di1[0, 0] = -dvariable2 / M1[1, 0];
+            di1[0, 0] = -determinantM1 / M1[1, 0];
             di1[0, 1] = M1[0, 0] / M1[1, 0];
             di1[1, 0] = -M1[1, 1] / M1[1, 0];
             di1[1, 1] = 1 / M1[1, 0];
@@ -267,9 +267,9 @@ namespace CalculateEngine
             M3[1, 0] = 1 + CALKIT_REPEATABILITY * cDUTInputMatchPhaseAngle;
             M3[1, 1] = CALKIT_REPEATABILITY * CalKFullS1SCurvePhaseAngle;
 
-            DoubleComplex dvariable4 = NMathFunctions.Determinant(M3);
+            DoubleComplex determinantM3 = NMathFunctions.Determinant(M3);
             DoubleComplexMatrix di2 = new DoubleComplexMatrix(2, 2);
-            di2[0, 0] = -dvariable4 / M3[1, 0];
+            di2[0, 0] = -determinantM3 / M3[1, 0];
             di2[0, 1] = M3[0, 0] / M3[1, 0];
             di2[1, 0] = -M3[1, 1] / M3[1, 0];
             di2[1, 1] = 1 / M3[1, 0];
@@ -280,10 +280,10 @@ namespace CalculateEngine
             M5[1, 0] = S21;
             M5[1, 1] = S22;
 
-            DoubleComplex dvariable6 = NMathFunctions.Determinant(M5);
+            DoubleComplex determinantM5 = NMathFunctions.Determinant(M5);
             DoubleComplexMatrix di3 = new DoubleComplexMatrix(2, 2);
             // A zero S21 makes these divisions undefined, so the DUT S21 must be nonzero.
-            di3[0, 0] = -dvariable6 / M5[1, 0];
+            di3[0, 0] = -determinantM5 / M5[1, 0];
             di3[0, 1] = M5[0, 0] / M5[1, 0];
             di3[1, 0] = -M5[1, 1] / M5[1, 0];
             di3[1, 1] = 1 / M5[1, 0];
@@ -294,9 +294,9 @@ namespace CalculateEngine
             M7[1, 0] = 1 + CALKIT_REPEATABILITY * cDUTOutputMatchPhaseAngle;
             M7[1, 1] = CALKIT_REPEATABILITY * cDUTRandomPhaseAngle;
 
-            DoubleComplex dvariable8 = NMathFunctions.Determinant(M7);
+            DoubleComplex determinantM7 = NMathFunctions.Determinant(M7);
             DoubleComplexMatrix di4 = new DoubleComplexMatrix(2, 2);
-            di4[0, 0] = -dvariable8 / M7[1, 0];
+            di4[0, 0] = -determinantM7 / M7[1, 0];
             di4[0, 1] = M7[0, 0] / M7[1, 0];
             di4[1, 0] = -M7[1, 1] / M7[1, 0];
             di4[1, 1] = 1 / M7[1, 0];
@@ -307,10 +307,10 @@ namespace CalculateEngine
             M9[1, 0] = CALKIT_REFLECTIONTRACKING * CalKReflectionTrackingPhaseAngle;
             M9[1, 1] = CALKIT_SOURCEMATCH * CalKSourceMatchPhaseAngle;
 
-            DoubleComplex dvariable10 = NMathFunctions.Determinant(M9);
+            DoubleComplex determinantM9 = NMathFunctions.Determinant(M9);
             DoubleComplexMatrix di5 = new DoubleComplexMatrix(2, 2);
             // M9[1,0] is 1.0003 times a unit phasor, so it is never zero.
-            di5[0, 0] = -dvariable10 / M9[1, 0];
+            di5[0, 0] = -determinantM9 / M9[1, 0];
             di5[0, 1] = M9[0, 0] / M9[1, 0];
             di5[1, 0] = -M9[1, 1] / M9[1, 0];
             di5[1, 1] = 1 / M9[1, 0];
@@ -461,7 +461,7 @@ namespace CalculateEngine
                 // Noise powers are rebuilt for the trial gain. The receiver excess noise is
                 // 10^(NF/10) minus 1, times kTB, divided by the gain. For example, a 3 dB NF gives
                 // about 0.995 kTB/G.
-                double rCVRCasCompressNF = (NMathFunctions.Pow(10, (algoParameterObj.ReceiverNoiseFigure / 10.0)) - 1) * k * algoParameterObj.Temperature * algoParameterObj.EffectiveBW / algoParameterObj.ReceiverGain;
+                double rCVRCasCompressNF = (NMathFunctions.Pow(LOG_BASE, (algoParameterObj.ReceiverNoiseFigure / EXPONENT_DIVIDER_10)) - 1) * k * algoParameterObj.Temperature * algoParameterObj.EffectiveBW / algoParameterObj.ReceiverGain;
                 double rCVRCalNF = k * algoParameterObj.Temperature * (algoParameterObj.EffectiveBW / algoParameterObj.ReceiverGain) + rCVRCasCompressNF + noiseFloor;
                 double rCVRDUTNF = rCVRCalNF+ k*algoParameterObj.Temperature*algoParameterObj.EffectiveBW*baseLinePowerGain* (dUTNF-1/baseLinePowerGain)/algoParameterObj.ReceiverGain ;
 
@@ -560,12 +560,12 @@ namespace CalculateEngine
 		        //  Compute mean
 		        double mean = FinalNoiseFigureError.Average();
 
-                double standardDeviation = 0;
+                double sumOfSquares = 0;
                 for (int index = 0; index < count; index++) 
                 {
-                    standardDeviation += NMathFunctions.Pow(FinalNoiseFigureError[index] - mean, 2);
+                    sumOfSquares += NMathFunctions.Pow(FinalNoiseFigureError[index] - mean, PERFECT_SQUARE);
 		        }
-		        stdDev = NMathFunctions.Sqrt(standardDeviation/(count - 1));
+		        stdDev = NMathFunctions.Sqrt(sumOfSquares/(count - 1));
 	        }
 	        return stdDev;
         } // EndFunc: StantardDeviation

@@ -267,7 +267,6 @@ namespace SweepController
                     double NominalCalibNoisePower = 0;
                     double nominalComponents = CalculateNominalComponents(inputDutNF, baselineLoadedLinearGain, NoiseFloor, ref NominalCalibNoisePower);
 
-                    // Step 5
                     double UpperMC = 0, LowerMC = 0;
                     calculateEngineObj.CalculateUncertainty(S11, S12, S21, S22, NoiseFloor, inputDutNF,
                         nominalComponents, NominalCalibNoisePower, baselineLoadedLinearGain, algoParametersObj, ref UpperMC, ref LowerMC);
@@ -291,10 +290,9 @@ namespace SweepController
                         SweepUncertaintyFrequencyDataStruct.UpperUncertaintyDataList.Add(UpperMC);
                         SweepUncertaintyFrequencyDataStruct.LowerUncertaintyDataList.Add(LowerMC);
 
-                        // This converts the linear DUT noise figure back to dB. NetIFBWLowerLimit
-                        // supplies the factor 10 only. Example: a linear value of 2 gives about
-                        // 3.01 dB.
-                        SweepUncertaintyFrequencyDataStruct.NoiseFigureDataList.Add(NetIFBWLowerLimit * NMathFunctions.Log10(inputDutNF));
+                        // This converts the linear DUT noise figure back to dB. Example: a linear
+                        // value of 2 gives about 3.01 dB.
+                        SweepUncertaintyFrequencyDataStruct.NoiseFigureDataList.Add(EXPONENT_DIVIDER_10 * NMathFunctions.Log10(inputDutNF));
                         // Frequencies are stored in GHz for plotting, while all calculations use
                         // Hz.
                         SweepUncertaintyFrequencyDataStruct.FrequencyDataList.Add(FrequencyValue / 1e9);
@@ -356,7 +354,6 @@ namespace SweepController
                     double nominalCalibNoisePower = 0;
                     double nominalComponents = CalculateNominalComponents(inputDutNF, baselineLoadedLinearGain, NoiseFloor, ref nominalCalibNoisePower);
 
-                    // Step 5
                     double UpperMC = 0;
                     double LowerMC = 0;
                     calculateEngineObj.CalculateUncertainty(S11, S12, S21, S22, NoiseFloor, inputDutNF,
@@ -381,7 +378,7 @@ namespace SweepController
                         SweepUncertaintyGainDataStruct.UpperUncertaintyDataList.Add(UpperMC);
                         SweepUncertaintyGainDataStruct.LowerUncertaintyDataList.Add(LowerMC);
 
-                        SweepUncertaintyGainDataStruct.NoiseFigureDataList.Add(NetIFBWLowerLimit * NMathFunctions.Log10(inputDutNF));
+                        SweepUncertaintyGainDataStruct.NoiseFigureDataList.Add(EXPONENT_DIVIDER_10 * NMathFunctions.Log10(inputDutNF));
                         SweepUncertaintyGainDataStruct.GainDataList.Add(DUTGain21List[i]);
 
                         // Plot data.
@@ -578,24 +575,24 @@ namespace SweepController
                     S11 = new DoubleComplex(LogToLinearConversionDivider20(S11UserParameter));
                     // For a frequency-converting DUT the reverse term is forced to zero. Only S11,
                     // S21 and S22 come from the user values.
-                    S12 = (DoubleComplex)0.0; // No reverse gain factor.
+                    S12 = 0.0; // No reverse gain factor.
                     S21 = new DoubleComplex(LogToLinearConversionDivider20(S21UserParameter));
                     S22 = new DoubleComplex(LogToLinearConversionDivider20(S22UserParameter));
                 }
                 else
                 {
-                    S11 = (DoubleComplex)0.0;
-                    S12 = (DoubleComplex)0.0;
+                    S11 = 0.0;
+                    S12 = 0.0;
                     // In this mode the gain spline value is taken directly as a real S21
                     // magnitude, with no dB conversion. The other three terms are zero.
                     S21 = new DoubleComplex(InterPolationLoadedGainConversion_Gain.Evaluate(frequencyValue));
-                    S22 = (DoubleComplex)0.0;
+                    S22 = 0.0;
                 }
             }
 
             // The return value is the linear power gain |S21|². Example: 10 dB entered gives |S21|
             // = 3.162, which returns 10.
-            return NMathFunctions.Pow(NMathFunctions.Abs(S21), 2);
+            return NMathFunctions.Pow(NMathFunctions.Abs(S21), PERFECT_SQUARE);
         }
 
         /// <summary>
@@ -656,22 +653,22 @@ namespace SweepController
                 if (IsFixedDUTSParameter)
                 {
                     S11 = new DoubleComplex(LogToLinearConversionDivider20(S11UserParameter));
-                    S12 = (DoubleComplex)0.0; // No reverse gain factor.
+                    S12 = 0.0; // No reverse gain factor.
                     S22 = new DoubleComplex(LogToLinearConversionDivider20(S22UserParameter));
                 }
                 else
                 {
-                    S11 = (DoubleComplex)0.0;
-                    S12 = (DoubleComplex)0.0;
-                    S22 = (DoubleComplex)0.0;
+                    S11 = 0.0;
+                    S12 = 0.0;
+                    S22 = 0.0;
                 }
             }
 
             // S21 is always set from the swept dB value, whatever the mode. Example: 20 dB gives
             // 10, so the method returns 100.
-            S21 = (DoubleComplex)LogToLinearConversionDivider20(dUTGain21);
+            S21 = LogToLinearConversionDivider20(dUTGain21);
 
-            return NMathFunctions.Pow(NMathFunctions.Abs(S21), 2);
+            return NMathFunctions.Pow(NMathFunctions.Abs(S21), PERFECT_SQUARE);
         }
 
         /// <summary>
@@ -691,7 +688,7 @@ namespace SweepController
                 // Below 2 MHz the floor rises with the square of the frequency ratio. Example: at
                 // 1 MHz it is 1e-13·4 = 4e-13. A frequency of 0 gives infinity, and a negative
                 // frequency falls into this branch.
-                temp = 1e-13 * NMathFunctions.Pow((FREQUENCY_LOWERRANGE_HZ / frequencyValue), 2);
+                temp = 1e-13 * NMathFunctions.Pow((FREQUENCY_LOWERRANGE_HZ / frequencyValue), PERFECT_SQUARE);
             }
             else if (frequencyValue > FREQUENCY_UPPERRANGE_HZ)
             {
@@ -712,20 +709,18 @@ namespace SweepController
         /// <returns>The nominal componets.</returns>
         private double CalculateNominalComponents(double dutNF, double baselineLinearPowerGain, double noiseFloor, ref double nominalCalibrationNoisePower)
         {
-            // Local Variables.
-            double boltzmannConstant = BOLTZMANN_CONSTANT;
             // The receiver noise figure in dB becomes a linear factor 10^(NF/10). The excess above
             // 1 times kTB is the receiver's own noise. Example: 3 dB gives about 1.995, so about
-            // 0.995·kTB. NetIFBWLowerLimit is used here only as the number 10.
-            double Noise_SysElectronics = ((NMathFunctions.Pow(NetIFBWLowerLimit, RCVRNoiseFigure / NetIFBWLowerLimit)) - 1) * boltzmannConstant * Temperature * EffectiveBW / RCVRGain;
+            // 0.995·kTB.
+            double Noise_SysElectronics = ((NMathFunctions.Pow(LOG_BASE, RCVRNoiseFigure / EXPONENT_DIVIDER_10)) - 1) * BOLTZMANN_CONSTANT * Temperature * EffectiveBW / RCVRGain;
             // The calibration power is the thermal kTB plus the receiver excess plus the noise
             // floor, all scaled by EffectiveBW / RCVRGain. The result is returned through the ref
             // argument, and both sweeps pass it to the engine.
-            nominalCalibrationNoisePower = boltzmannConstant * Temperature * (EffectiveBW / RCVRGain) + Noise_SysElectronics + noiseFloor;
+            nominalCalibrationNoisePower = BOLTZMANN_CONSTANT * Temperature * (EffectiveBW / RCVRGain) + Noise_SysElectronics + noiseFloor;
             // baselineLinearPowerGain·(dutNF − 1/G) equals G·dutNF − 1, so a gain of 0 does not
             // divide by zero algebraically. In floating point, however, 1/0 is infinity, and 0
             // times infinity gives NaN.
-            double nominalComponents = nominalCalibrationNoisePower + boltzmannConstant * Temperature * EffectiveBW * baselineLinearPowerGain * (dutNF - 1 / baselineLinearPowerGain) / RCVRGain;
+            double nominalComponents = nominalCalibrationNoisePower + BOLTZMANN_CONSTANT * Temperature * EffectiveBW * baselineLinearPowerGain * (dutNF - 1 / baselineLinearPowerGain) / RCVRGain;
             return nominalComponents;
         }
 
