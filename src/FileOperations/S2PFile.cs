@@ -65,29 +65,29 @@ namespace FileOperations
             }
             // The lists are reused across all four parameters. getMagPhase appends to magnitude
             // and replaces the phase list through out, so clearing before each call is required.
-            List<double> magS_db = new List<double>();
+            List<double> magS = new List<double>();
             List<double> phaseS_Unwrapped = new List<double>();
-            magS_db.Clear();
+            magS.Clear();
             phaseS_Unwrapped.Clear();
-            getMagPhase(S11, ref magS_db, ref phaseS_Unwrapped);
+            getMagPhase(S11, ref magS, ref phaseS_Unwrapped);
             // The spline magnitude is linear |S| and the phase is in radians. The display table
             // below shows different quantities.
-            parameterAccessObj.InterPolationLoaded_ms11 = new LinearSpline(new DoubleVector(FreqList.ToArray()), new DoubleVector(magS_db.ToArray()));
+            parameterAccessObj.InterPolationLoaded_ms11 = new LinearSpline(new DoubleVector(FreqList.ToArray()), new DoubleVector(magS.ToArray()));
             parameterAccessObj.InterPolationLoaded_as11 = new LinearSpline(new DoubleVector(FreqList.ToArray()), new DoubleVector(phaseS_Unwrapped.ToArray()));
-            magS_db.Clear();
+            magS.Clear();
             phaseS_Unwrapped.Clear();
-            getMagPhase(S12, ref magS_db, ref phaseS_Unwrapped);
-            parameterAccessObj.InterPolationLoaded_ms12 = new LinearSpline(new DoubleVector(FreqList.ToArray()), new DoubleVector(magS_db.ToArray()));
+            getMagPhase(S12, ref magS, ref phaseS_Unwrapped);
+            parameterAccessObj.InterPolationLoaded_ms12 = new LinearSpline(new DoubleVector(FreqList.ToArray()), new DoubleVector(magS.ToArray()));
             parameterAccessObj.InterPolationLoaded_as12 = new LinearSpline(new DoubleVector(FreqList.ToArray()), new DoubleVector(phaseS_Unwrapped.ToArray()));
-            magS_db.Clear();
+            magS.Clear();
             phaseS_Unwrapped.Clear();
-            getMagPhase(S21, ref magS_db, ref phaseS_Unwrapped);
-            parameterAccessObj.InterPolationLoaded_ms21 = new LinearSpline(new DoubleVector(FreqList.ToArray()), new DoubleVector(magS_db.ToArray()));
+            getMagPhase(S21, ref magS, ref phaseS_Unwrapped);
+            parameterAccessObj.InterPolationLoaded_ms21 = new LinearSpline(new DoubleVector(FreqList.ToArray()), new DoubleVector(magS.ToArray()));
             parameterAccessObj.InterPolationLoaded_as21 = new LinearSpline(new DoubleVector(FreqList.ToArray()), new DoubleVector(phaseS_Unwrapped.ToArray()));
-            magS_db.Clear();
+            magS.Clear();
             phaseS_Unwrapped.Clear();
-            getMagPhase(S22, ref magS_db, ref phaseS_Unwrapped);
-            parameterAccessObj.InterPolationLoaded_ms22 = new LinearSpline(new DoubleVector(FreqList.ToArray()), new DoubleVector(magS_db.ToArray()));
+            getMagPhase(S22, ref magS, ref phaseS_Unwrapped);
+            parameterAccessObj.InterPolationLoaded_ms22 = new LinearSpline(new DoubleVector(FreqList.ToArray()), new DoubleVector(magS.ToArray()));
             parameterAccessObj.InterPolationLoaded_as22 = new LinearSpline(new DoubleVector(FreqList.ToArray()), new DoubleVector(phaseS_Unwrapped.ToArray()));
             // Only the text after the last backslash is kept. A path with no backslash is kept
             // whole.

@@ -6,8 +6,6 @@ using System.Xml.Serialization;
 
 namespace FileOperations
 {
-    #region fileOJ
-
     public class SaveSetupInToXMLFile
     {
         /// <summary>
@@ -37,10 +35,10 @@ namespace FileOperations
             readerSettings.DtdProcessing = DtdProcessing.Prohibit;
             readerSettings.XmlResolver = null;
             XmlReader xmlReader = XmlReader.Create(textReader, readerSettings);
-            Parameters.ParameterInstances XMLfile;
+            Parameters.ParameterInstances recalledSetup;
             try
             {
-                XMLfile = (Parameters.ParameterInstances)serializer.Deserialize(xmlReader);
+                recalledSetup = (Parameters.ParameterInstances)serializer.Deserialize(xmlReader);
             }
             finally
             {
@@ -51,12 +49,11 @@ namespace FileOperations
             {
                 if (field.IsDefined(typeof(XmlIgnoreAttribute), false))
                     continue;
-                PropertyInfo value = field.FieldType.GetProperty("Value");
-                value.SetValue(field.GetValue(parameterInstanceObj), value.GetValue(field.GetValue(XMLfile), null), null);
+                PropertyInfo valueProperty = field.FieldType.GetProperty("Value");
+                valueProperty.SetValue(field.GetValue(parameterInstanceObj), valueProperty.GetValue(field.GetValue(recalledSetup), null), null);
             }
          }  
     }
-    #endregion
 
 
 }

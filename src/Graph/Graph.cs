@@ -563,32 +563,32 @@ namespace Graph
             else
             {
                 // Also used when the divider is below 1, since no branch matches then.
-                string marketFormat = "F9";
+                string markerFormat = "F9";
                 if (FrequencyDivider >= 1e12)
                 {
-                    marketFormat = "F12";
+                    markerFormat = "F12";
 
                 }
                 else if (FrequencyDivider >= 1e9)
                 {
-                    marketFormat = "F9";
+                    markerFormat = "F9";
                 }
                 else if (FrequencyDivider >= 1e6)
                 {
-                    marketFormat = "F6";
+                    markerFormat = "F6";
                 }
                 else if (FrequencyDivider >= 1e3)
                 {
-                    marketFormat = "F3";
+                    markerFormat = "F3";
                 }
                 else if (FrequencyDivider >= 1)
                 {
-                    marketFormat = "F3";
+                    markerFormat = "F3";
                 }
 
-                MarkerUpperUncertaintyPlot.LabelXFormat = new NationalInstruments.UI.FormatString(NationalInstruments.UI.FormatStringMode.Numeric, marketFormat);
-                MarkerNoiseFigurePlot.LabelXFormat = new NationalInstruments.UI.FormatString(NationalInstruments.UI.FormatStringMode.Numeric, marketFormat);
-                MarkerLowerUncertaintyPlot.LabelXFormat = new NationalInstruments.UI.FormatString(NationalInstruments.UI.FormatStringMode.Numeric, marketFormat);
+                MarkerUpperUncertaintyPlot.LabelXFormat = new NationalInstruments.UI.FormatString(NationalInstruments.UI.FormatStringMode.Numeric, markerFormat);
+                MarkerNoiseFigurePlot.LabelXFormat = new NationalInstruments.UI.FormatString(NationalInstruments.UI.FormatStringMode.Numeric, markerFormat);
+                MarkerLowerUncertaintyPlot.LabelXFormat = new NationalInstruments.UI.FormatString(NationalInstruments.UI.FormatStringMode.Numeric, markerFormat);
             }
 
             MarkerUpperUncertaintyPlot.LabelYFormat = new NationalInstruments.UI.FormatString(NationalInstruments.UI.FormatStringMode.Numeric, "F3");

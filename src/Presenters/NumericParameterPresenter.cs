@@ -60,10 +60,10 @@ namespace Presenters
         {
             try
             {
-                double num = ConvertToNumeric.StringToNumeric(userEntryString, unitsMultiplier);
+                double enteredValue = ConvertToNumeric.StringToNumeric(userEntryString, unitsMultiplier);
                 // The parsed number is converted to base units before the range check, so Min and
                 // Max are compared in base units.
-                double valueInBaseUnits = this.numericParameter.GetBaseUnitsValue(this.numericParameter.Type, num);
+                double valueInBaseUnits = this.numericParameter.GetBaseUnitsValue(this.numericParameter.Type, enteredValue);
                 NumericParameter.Error error = this.numericParameter.SetValue(valueInBaseUnits);
                 if (error != NumericParameter.Error.None)
                 {
@@ -84,9 +84,9 @@ namespace Presenters
                     }
                 }
             }
-            catch (FormatException exception2)
+            catch (FormatException exception)
             {
-                throw exception2;
+                throw exception;
             }
         }
 

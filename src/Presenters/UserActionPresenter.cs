@@ -214,7 +214,7 @@ namespace Presenters
         /// </summary>
         public DataTable GetLoadFileData(FileType fileType)
         {
-            DataTable returnDatatable = new DataTable();
+            DataTable returnDatatable;
             if (fileType == FileType.SParameter)
             {
                 returnDatatable = s2pFileObj.LoadedDataTable;

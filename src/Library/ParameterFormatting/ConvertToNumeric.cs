@@ -128,9 +128,7 @@ namespace Library.ParameterFormatting
         //return multiplier for key that teminated the string
         private static double GetTerminationMultiplier(char TermKey)
         {
-            UnitsMultiplier UnitsMult = UnitsMultiplier.x1;
-
-            UnitsMult = GetUnitsMultiplier(TermKey);
+            UnitsMultiplier UnitsMult = GetUnitsMultiplier(TermKey);
 
             return GetTerminationMultiplier(UnitsMult);
         }//end method
@@ -147,8 +145,7 @@ namespace Library.ParameterFormatting
             (UnitsMultiplier UnitsMultiplierParam)
         {
             double Mult = 1;
-            UnitsMultiplier UnitsParam = UnitsMultiplierParam;
-            switch (UnitsParam)
+            switch (UnitsMultiplierParam)
             {
                 case UnitsMultiplier.T: 	//Tera 	T 	1e12
                     Mult = 1e12; break;

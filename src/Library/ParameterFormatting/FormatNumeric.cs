@@ -370,13 +370,11 @@ namespace Library.ParameterFormatting
       };
       // One zero is added per decade the step exceeds the value, and none when the value is
       // already as wide: value 5 with step 1000 pads 3 zeros, giving "0005".
-      int temp = StepDecade - ValueDecades;
-      if (temp < 0)
+      int PadOutThisMuch = StepDecade - ValueDecades;
+      if (PadOutThisMuch < 0)
       {
-        temp = 0;
+        PadOutThisMuch = 0;
       } // if
-
-      int PadOutThisMuch = temp;
 
       // The number was larger then the step...
 

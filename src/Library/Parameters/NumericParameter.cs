@@ -105,11 +105,7 @@ namespace Library.Parameters
         /// </summary>
         public virtual Error SetValue(double newValue)
         {
-            Error Status = Error.None;
-
-            Status = SetValue(ValueChangeSource.Local, newValue);
-
-            return Status;
+            return SetValue(ValueChangeSource.Local, newValue);
         }
         
         /// <summary>

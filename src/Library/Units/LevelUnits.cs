@@ -29,82 +29,69 @@ namespace Library.Units
 
         public static double dBuV(double level)
         {
-            double num = dBuV_to_V(level);
-            double num2 = V_to_dBm(num);
-            return (num2 * 1000.0);
+            return (V_to_dBm(dBuV_to_V(level)) * 1000.0);
         }
 
         public static double TodBuV(double level)
         {
             // For example, 13010.3 mdBm gives 1 V, which is 120 dBuV.
-            double num = dBm_to_V(level / 1000.0);
-            return V_to_dBuV(num);
+            return V_to_dBuV(dBm_to_V(level / 1000.0));
         }
 
         public static double V(double level)
         {
-            double num = V_to_dBm(level);
-            return (num * 1000.0);
+            return (V_to_dBm(level) * 1000.0);
         }
 
         public static double ToV(double level)
         {
-            double num = dBm_to_V(level / 1000.0);
-            return num;
+            return dBm_to_V(level / 1000.0);
         }
 
         public static double mV(double level)
         {
-            double num = V_to_dBm(level / 1000.0);
-            return (num * 1000.0);
+            return (V_to_dBm(level / 1000.0) * 1000.0);
         }
 
         public static double TomV(double level)
         {
-            double num = dBm_to_V(level / 1000.0);
-            return (num * 1000.0);
+            return (dBm_to_V(level / 1000.0) * 1000.0);
         }
 
         public static double uV(double level)
         {
-            double num = V_to_dBm(level / 1000000.0);
-            return (num * 1000.0);
+            return (V_to_dBm(level / 1000000.0) * 1000.0);
         }
 
         public static double TouV(double level)
         {
-            double num = dBm_to_V(level / 1000.0);
-            return (num * 1000000.0);
+            return (dBm_to_V(level / 1000.0) * 1000000.0);
         }
 
         private static double dBm_to_V(double dBm)
         {
             // For example, 0 dBm gives sqrt(0.001 * 50), about 0.2236 V.
-            double dV = Math.Sqrt((Math.Pow(10.0, (dBm / 10.0)) / 1000.0) * 50.0);
-            return dV;
+            return Math.Sqrt((Math.Pow(10.0, (dBm / 10.0)) / 1000.0) * 50.0);
         }
 
         private static double V_to_dBm(double V)
         {
-            double num = (Math.Log10((Math.Pow(V, 2.0) / 50.0) * 1000.0) * 10.0);
+            double dBm = (Math.Log10((Math.Pow(V, 2.0) / 50.0) * 1000.0) * 10.0);
             // The result is rounded to 6 decimals, so after the x1000 scaling mdBm values carry at
             // most 3 decimals. For example, 1 V gives 13.0103 dBm. 0 V gives negative infinity.
-            num = Math.Round(num, 6);
-            return num;
+            return Math.Round(dBm, 6);
         }
 
         private static double dBuV_to_V(double dBuV)
         {
             // This is a voltage ratio, so the factor is 20 rather than 10. For example, 120 dBuV
             // gives 1e6 uV, which is 1 V.
-            double num = Math.Pow(10.0, dBuV / 20.0);
-            return (num / 1000000.0);
+            return (Math.Pow(10.0, dBuV / 20.0) / 1000000.0);
         }
 
         private static double V_to_dBuV(double V)
         {
-            double num = V * 1000000.0;
-            return (20.0 * Math.Log10(num));
+            return (20.0 * Math.Log10(V * 1000000.0));
         }
     }
 }
